@@ -1,0 +1,44 @@
+using System.Xml.Serialization;
+using JalleTra.Serialization;
+using UnityEngine;
+
+namespace JalleTra {
+	[System.Serializable]
+	public class DeselectObjectInInventory : GameplayAction {
+
+
+
+		
+
+						
+		
+						
+		public DeselectObjectInInventory  (
+		) : base () {
+      
+	    }
+		  
+        
+        /**
+         * Invokes the action that this gameplay model holds reference to.
+         * @return Returns true if the action was successfully completed, false otherwise.
+         **/
+        public override bool Invoke()
+        {
+            Debug.Log("ACTION! Deselect object in inventory");
+            // Reads the current selection from the Inventory singleton; with nothing selected the
+            // action does nothing.
+            InventoryObject selectedInvenctoryObject = Inventory.Instance.SelectedObject;
+            // Equals(null) also catches a destroyed selected object.
+            if (selectedInvenctoryObject != null && !selectedInvenctoryObject.Equals(null))
+            {
+                selectedInvenctoryObject.IsSelected = false;
+            }
+            
+            return true;
+        }
+        
+
+	}
+	
+} // JalleTra namespace

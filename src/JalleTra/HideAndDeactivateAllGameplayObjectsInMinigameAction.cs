@@ -1,0 +1,44 @@
+using System.Xml.Serialization;
+using JalleTra.ComponentBase;
+using JalleTra.Minigame;
+using JalleTra.Serialization;
+using JalleTra.StateMachine;
+using UnityEngine;
+
+namespace JalleTra {
+	[System.Serializable]
+	public class HideAndDeactivateAllGameplayObjectsInMinigameAction : GameplayAction	{
+
+
+
+        [SerializeField]
+        public Minigame.Minigame Minigame;
+
+						
+		
+						
+		public HideAndDeactivateAllGameplayObjectsInMinigameAction  (
+		) : base () {
+
+	    }
+
+
+        /// <summary>
+        /// Minigame must be assigned, because it is dereferenced before any check.
+        /// </summary>
+        public override bool Invoke()
+        {
+            Debug.Log("ACTION! HideAndDeactivateAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
+            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            {
+                if (gameObject != null && !gameObject.Equals(null))
+                {
+                    // Sets both flags directly rather than calling HideObject or DeactivateObject.
+                    gameObject.IsVisible = false;
+                    gameObject.IsActive = false;
+                }
+            }
+            return true;
+        }
+	}
+} // JalleTra namespace

@@ -1,0 +1,21 @@
+using JalleTra.Minigame;
+namespace JalleTra
+{
+	[System.Serializable]
+	public class ChangeGameplayObjectColorAction : GameplayAction
+	{
+		[UnityEngine.SerializeField]
+		public GameplayObject ActionObject;
+		[UnityEngine.SerializeField]
+		public UnityEngine.Color Colour;
+
+		/// <summary>
+		/// Logs the object's name and reports success; ActionObject must be set.
+		/// </summary>
+		public override bool Invoke()
+		{
+			UnityEngine.Debug.Log("ACTION! Change color: " + this.ActionObject.ID.Name);
+			return true;
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System.Xml.Serialization;
+using JalleTra.ComponentBase;
+using JalleTra.Minigame;
+using JalleTra.Serialization;
+using JalleTra.StateMachine;
+using UnityEngine;
+
+namespace JalleTra {
+	[System.Serializable]
+	public class ShowAllGameplayObjectsInMinigameAction : GameplayAction	{
+
+
+
+        [SerializeField]
+        public Minigame.Minigame Minigame;
+
+						
+		
+						
+		public ShowAllGameplayObjectsInMinigameAction  (
+		) : base () {
+
+	    }
+
+
+        /// <summary>
+        /// Minigame must be assigned, because it is dereferenced before any check.
+        /// </summary>
+        public override bool Invoke()
+        {
+            Debug.Log("ACTION! ShowAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
+            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            {
+                if (gameObject != null && !gameObject.Equals(null))
+                {
+                    // Only visibility is set; the active state is left unchanged.
+                    gameObject.IsVisible = true;
+                }
+            }
+            return true;
+        }
+    }
+} // JalleTra namespace

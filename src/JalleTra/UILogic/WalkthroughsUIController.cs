@@ -1,0 +1,9 @@
+using JalleTra;
+
+namespace JalleTra.UILogic
+{
+	public class WalkthroughsUIController : ScrollItemUIController		
+	{
+
+	}
+}
