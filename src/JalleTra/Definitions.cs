@@ -15,10 +15,10 @@ namespace JalleTra
     public enum LevelState
     {
         /// <summary>
-        /// Values are explicit and 0x1 is not used; keep numbers fixed if states are saved as
-        /// integers.
+        /// Values are explicit; keep numbers fixed if states are saved as integers.
         /// </summary>
         Level_Lock = 0x0,    // Level locked.
+        Level_UnKnown = 0x1,    // Pack not bought yet: its levels are not known to the player.
         Level_Close = 0x2,    // Locked and you see icon with object "Lock".
         Level_Open = 0x3,    // Open to play.
         Level_Complete = 0x4,    // Completed.
