@@ -3,6 +3,9 @@ using System.Xml.Serialization;
 
 namespace JalleTra
 {
+    /// <summary>
+    /// Attribute names are lowercase; renaming one breaks existing settings files.
+    /// </summary>
     [Serializable]
     public class AppSettings
     {
@@ -15,24 +18,42 @@ namespace JalleTra
         [XmlAttribute("allinold")]
         public bool allInOld;
 
+        [XmlAttribute("specialsignanimationtime")]
+        public float specialSignAnimationTime;
+
+        [XmlAttribute("animationininventorytime")]
+        public float animationInInventoryTime;
+
+        [XmlAttribute("animationtoinventorytime")]
+        public float animationToInventoryTime;
+
+        [XmlAttribute("cellsininventorycount")]
+        public int cellsInInventoryCount;
+
+        /// <summary>
+        /// The address GameManager.IsInternetAvailable asks to tell whether the internet answers.
+        /// </summary>
+        [XmlAttribute("internetcheckurl")]
+        public string internetCheckURL;
+
         public float GetSpecialSignAnimationTime()
         {
-            throw new NotImplementedException("issue 5");
+            return specialSignAnimationTime;
         }
 
         public float GetAnimationInInventoryTime()
         {
-            throw new NotImplementedException("issue 5");
+            return animationInInventoryTime;
         }
 
         public float GetAnimationToInventoryTime()
         {
-            throw new NotImplementedException("issue 5");
+            return animationToInventoryTime;
         }
 
         public int GetCellsInInventoryCount()
         {
-            throw new NotImplementedException("issue 5");
+            return cellsInInventoryCount;
         }
     }
 }

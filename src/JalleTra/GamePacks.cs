@@ -1,29 +1,42 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace JalleTra
 {
     [Serializable]
     public class GameLevel
     {
+        /// <summary>
+        /// Localization key of the level's name.
+        /// </summary>
+        [XmlAttribute("name")]
         public string LevelName;
+
+        [XmlAttribute("scene")]
         public string LevelSceneName;
+
+        [XmlAttribute("state")]
         public LevelState CurrentLevelState;
     }
 
     [Serializable]
     public class GamePack
     {
+        [XmlAttribute("open")]
         public bool IsPackOpen;
+
+        [XmlElement("Level")]
+        public List<GameLevel> Levels = new List<GameLevel>();
 
         public int GetLevelsCount()
         {
-            throw new NotImplementedException("issue 5");
+            return Levels.Count;
         }
 
         public GameLevel GetLevelByIndex(int index)
         {
-            throw new NotImplementedException("issue 5");
+            return Levels[index];
         }
     }
 
@@ -33,6 +46,7 @@ namespace JalleTra
     [Serializable]
     public class GamePacks
     {
+        [XmlElement("Pack")]
         public List<GamePack> Packs = new List<GamePack>();
     }
 }

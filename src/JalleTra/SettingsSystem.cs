@@ -1,4 +1,3 @@
-using System;
 using JalleTra.Serialization;
 
 namespace JalleTra
@@ -9,14 +8,17 @@ namespace JalleTra
     /// </summary>
     public static class SettingsSystem
     {
+        private static readonly XmlSettingsStorage userSettings = new XmlSettingsStorage("UserSettings", "Settings");
+        private static readonly XmlSettingsStorage applicationSettings = new XmlSettingsStorage("ApplicationSettings", "ApplicationSettings");
+
         public static XmlSettingsStorage UserSettings
         {
-            get { throw new NotImplementedException("issue 5"); }
+            get { return userSettings; }
         }
 
         public static XmlSettingsStorage ApplicationSettings
         {
-            get { throw new NotImplementedException("issue 5"); }
+            get { return applicationSettings; }
         }
     }
 }

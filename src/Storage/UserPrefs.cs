@@ -4,7 +4,8 @@ using System.Xml.Serialization;
 namespace Storage
 {
 	/// <summary>
-	/// The player's rating answers, kept in the user settings.
+	/// The player's choices kept across runs: the rating answers, the music and sound switches
+	/// and whether ads are shown.
 	/// </summary>
 	[Serializable]
 	public class UserPrefs
@@ -14,5 +15,14 @@ namespace Storage
 
 		[XmlAttribute("lastratelevel")]
 		public int LastRateLevel;
+
+		[XmlAttribute("mutemusic")]
+		public bool MuteMusic;
+
+		[XmlAttribute("mutesfx")]
+		public bool MuteSFX;
+
+		[XmlAttribute("adsenabled")]
+		public bool AdsEnabled;
 	}
 }
