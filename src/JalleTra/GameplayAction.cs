@@ -9,19 +9,41 @@ namespace JalleTra
     /// </summary>
     public class GameplayAction : MonoBehaviour
     {
+        // Game Object Identification module, built on first use
+        [HideInInspector][SerializeField]
+        private GOID _goid;
+
+        /// <summary>
+        /// A missing ID or one with an empty name is replaced by a new GOID built from this action.
+        /// </summary>
         public GOID ID
         {
-            get { throw new NotImplementedException("issue 3"); }
+            get
+            {
+                if (_goid == null || string.IsNullOrEmpty(_goid.Name))
+                {
+                    _goid = new GOID(this);
+                }
+                return _goid;
+            }
         }
 
+        /// <summary>
+        /// The base action has nothing to do, so it reports that no action was completed. Actions
+        /// that need no data override this one.
+        /// </summary>
         public virtual bool Invoke()
         {
-            throw new NotImplementedException("issue 3");
+            return false;
         }
 
+        /// <summary>
+        /// Actions that read data override this one; the others ignore the data and run as
+        /// Invoke().
+        /// </summary>
         public virtual bool Invoke(object[] data)
         {
-            throw new NotImplementedException("issue 3");
+            return Invoke();
         }
     }
 }

@@ -15,7 +15,7 @@ namespace JalleTra
     }
 
     /// <summary>
-    /// The level's groups, found by name.
+    /// The level's groups, found by name; an unknown name gives null.
     /// </summary>
     public class GroupManager : MonoBehaviour
     {
@@ -24,7 +24,7 @@ namespace JalleTra
 
         public Group GetGroup(string name)
         {
-            throw new NotImplementedException("issue 3");
+            return groups.Find(group => group.Name == name);
         }
     }
 }

@@ -8,6 +8,7 @@ namespace JalleTra
 {
     /// <summary>
     /// A clickable object of a location: its click events run its operations' gameplay actions.
+    /// Visible means its widget is shown; active means its collider takes clicks.
     /// </summary>
     public class InteractiveObject : MonoBehaviour
     {
@@ -17,66 +18,197 @@ namespace JalleTra
         public event Action<InteractiveObject, bool> IsActiveChanged;
         public event Action<InteractiveObject, bool> IsVisibleChanged;
 
+        /// <summary>
+        /// Set by the first click; saved and restored, so FirstClick fires at most once.
+        /// </summary>
+        protected bool isClicked;
+
+        private Collider _colliderComponent;
+        private UIWidget _widgetComponent;
+
+        // Game Object Identification module, built on first use
+        [HideInInspector][SerializeField]
+        private GOID _goid;
+
+        /// <summary>
+        /// A missing ID or one with an empty name is replaced by a new GOID built from this object.
+        /// </summary>
         public GOID ID
         {
-            get { throw new NotImplementedException("issue 3"); }
+            get
+            {
+                if (_goid == null || string.IsNullOrEmpty(_goid.Name))
+                {
+                    _goid = new GOID(gameObject);
+                }
+                return _goid;
+            }
         }
 
+        /// <summary>
+        /// Adds an NGUI box collider sized to the widget when none exists.
+        /// </summary>
+        protected Collider ColliderComponent
+        {
+            get
+            {
+                if (_colliderComponent == null)
+                {
+                    _colliderComponent = gameObject.GetComponent<Collider>();
+                    if (_colliderComponent == null)
+                    {
+                        NGUITools.AddWidgetCollider(gameObject);
+                        _colliderComponent = gameObject.GetComponent<Collider>();
+                    }
+                }
+                return _colliderComponent;
+            }
+        }
+
+        protected UIWidget WidgetComponent
+        {
+            get
+            {
+                if (_widgetComponent == null)
+                {
+                    _widgetComponent = gameObject.GetComponent<UIWidget>();
+                }
+                return _widgetComponent;
+            }
+        }
+
+        /// <summary>
+        /// An active object takes clicks: its collider is on. IsActiveChanged fires on a real
+        /// change only.
+        /// </summary>
         public bool IsActive
         {
-            get { throw new NotImplementedException("issue 3"); }
-            set { throw new NotImplementedException("issue 3"); }
+            get { return ColliderComponent.enabled; }
+            set
+            {
+                if (ColliderComponent.enabled != value)
+                {
+                    ColliderComponent.enabled = value;
+                    if (IsActiveChanged != null)
+                    {
+                        IsActiveChanged(this, value);
+                    }
+                }
+            }
         }
 
+        /// <summary>
+        /// A visible object is shown: its widget is on. IsVisibleChanged fires on a real change
+        /// only.
+        /// </summary>
         public bool IsVisible
         {
-            get { throw new NotImplementedException("issue 3"); }
-            set { throw new NotImplementedException("issue 3"); }
+            get { return WidgetComponent.enabled; }
+            set
+            {
+                if (WidgetComponent.enabled != value)
+                {
+                    WidgetComponent.enabled = value;
+                    if (IsVisibleChanged != null)
+                    {
+                        IsVisibleChanged(this, value);
+                    }
+                }
+            }
         }
 
         public void ActivateObject()
         {
-            throw new NotImplementedException("issue 3");
+            IsActive = true;
         }
 
         public void DeactivateObject()
         {
-            throw new NotImplementedException("issue 3");
+            IsActive = false;
         }
 
+        /// <summary>
+        /// Takes the object out of play: it is destroyed, so a saved level has no record of it.
+        /// </summary>
         public void Remove()
         {
-            throw new NotImplementedException("issue 3");
+            Destroy(gameObject);
         }
 
+        /// <summary>
+        /// With an item selected in the inventory the click uses that item; otherwise SimpleClick
+        /// runs, then FirstClick or NotFirstClick.
+        /// </summary>
         public virtual void OnClick()
         {
-            throw new NotImplementedException("issue 3");
+            var selectedObject = Inventory.Instance.SelectedObject;
+            if (!selectedObject.IsNull())
+            {
+                ProcessOperations(selectedObject);
+                return;
+            }
+
+            ProcessOperations(GameplayEvent.SimpleClick);
+            if (isClicked)
+            {
+                ProcessOperations(GameplayEvent.NotFirstClick);
+            }
+            else
+            {
+                isClicked = true;
+                ProcessOperations(GameplayEvent.FirstClick);
+            }
         }
 
+        /// <summary>
+        /// All matching operations run first, in list order; one-time operations are removed only
+        /// afterwards.
+        /// </summary>
         protected void ProcessOperations(GameplayEvent gameplayEvent)
         {
-            throw new NotImplementedException("issue 3");
+            ProcessOperations(operation => operation.GameplayEvent == gameplayEvent);
         }
 
+        /// <summary>
+        /// Runs the operations for the selected inventory item: ClickWithGameplayObject ones that
+        /// name this item and every ClickWithInventoryObject one.
+        /// </summary>
         protected void ProcessOperations(InventoryObject selectedObject)
         {
-            throw new NotImplementedException("issue 4");
+            ProcessOperations(operation => operation.GameplayEvent == GameplayEvent.ClickWithInventoryObject ||
+                (operation.GameplayEvent == GameplayEvent.ClickWithGameplayObject && operation.InventoryObject == selectedObject));
+        }
+
+        private void ProcessOperations(Predicate<GameplayOperation> match)
+        {
+            var matched = operationsList.FindAll(match);
+            foreach (var operation in matched)
+            {
+                InvokeGameplayAction(operation.GameplayAction);
+            }
+
+            foreach (var operation in matched)
+            {
+                if (operation.IsOnlyOnce)
+                {
+                    operationsList.Remove(operation);
+                }
+            }
         }
 
         protected virtual bool InvokeGameplayAction(GameplayAction gameAction)
         {
-            throw new NotImplementedException("issue 3");
+            return gameAction.Invoke();
         }
 
         protected virtual bool InvokeGameplayAction(GameplayAction gameAction, object[] data)
         {
-            throw new NotImplementedException("issue 3");
+            return gameAction.Invoke(data);
         }
 
         public IResettable[] GetIResettableComponents()
         {
-            throw new NotImplementedException("issue 3");
+            return GetComponents<IResettable>();
         }
     }
 }

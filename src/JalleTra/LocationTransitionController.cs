@@ -1,13 +1,17 @@
-using System;
 using UnityEngine;
 
 namespace JalleTra
 {
     /// <summary>
-    /// The locations that the left and right buttons lead to from this location.
+    /// The locations that the left and right buttons lead to from this location. A button that is
+    /// used without a transition goes back.
     /// </summary>
     public class LocationTransitionController : MonoBehaviour
     {
+        [SerializeField]
+        private bool isLeftButtonUsed;
+        [SerializeField]
+        private bool isRightButtonUsed;
         [SerializeField]
         private GameObject leftButtonTransition;
         [SerializeField]
@@ -15,22 +19,22 @@ namespace JalleTra
 
         public bool IsLeftButtonUsed()
         {
-            throw new NotImplementedException("issue 3");
+            return isLeftButtonUsed;
         }
 
         public bool IsRightButtonUsed()
         {
-            throw new NotImplementedException("issue 3");
+            return isRightButtonUsed;
         }
 
         public GameObject GetLeftButtonTransition()
         {
-            throw new NotImplementedException("issue 3");
+            return leftButtonTransition;
         }
 
         public GameObject GetRightButtonTransition()
         {
-            throw new NotImplementedException("issue 3");
+            return rightButtonTransition;
         }
     }
 }
