@@ -26,6 +26,7 @@ public class UIWidget : UIRect
 {
     public int width = 100;
     public int height = 100;
+    public Color color = Color.white;
 
     /// <summary>Anchors all four sides to the target with the given pixel offsets.</summary>
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
