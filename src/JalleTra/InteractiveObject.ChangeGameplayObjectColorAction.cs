@@ -10,11 +10,12 @@ namespace JalleTra
 		public UnityEngine.Color Colour;
 
 		/// <summary>
-		/// Logs the object's name and reports success; ActionObject must be set.
+		/// Tints the object's widget with Colour and reports success; ActionObject must be set.
 		/// </summary>
 		public override bool Invoke()
 		{
 			UnityEngine.Debug.Log("ACTION! Change color: " + this.ActionObject.ID.Name);
+			this.ActionObject.GetComponent<UIWidget>().color = this.Colour;
 			return true;
 		}
 	}
