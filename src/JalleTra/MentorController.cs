@@ -8,14 +8,31 @@ namespace JalleTra
     /// </summary>
     public class MentorController : MonoBehaviour
     {
+        [SerializeField]
+        private GameObject mentorWindow;
+        [SerializeField]
+        private UILabel mentorLabel;
+
+        /// <summary>
+        /// Shows the level's mentor window with the text; a scene without a mentor shows nothing.
+        /// </summary>
         public static void ShowGameMentor(string text)
         {
-            throw new NotImplementedException("issue 4");
+            MentorController mentor = (MentorController)FindObjectOfType(typeof(MentorController));
+            if (mentor != null)
+            {
+                mentor.mentorLabel.text = text;
+                NGUITools.SetActive(mentor.mentorWindow, true);
+            }
         }
 
         public static void HideGameMentor()
         {
-            throw new NotImplementedException("issue 3");
+            MentorController mentor = (MentorController)FindObjectOfType(typeof(MentorController));
+            if (mentor != null)
+            {
+                NGUITools.SetActive(mentor.mentorWindow, false);
+            }
         }
     }
 }
