@@ -54,6 +54,7 @@ namespace JalleTra.UILogic
             }
             
             callbackPutObjectInInventory = callbackHandler;
+            inventoryObjectInCell = item;
 
             MoveHelper moveObject = item.GetComponent<MoveHelper>();
             if (item.NeedAnimation && moveObject != null && activatingObject!=null)
@@ -76,11 +77,6 @@ namespace JalleTra.UILogic
                     callbackHandler();
                 }
             }
-
-            // Set after the branch, so the immediate path's callback runs while the cell still has
-            // no object and IsCellFull is false; the animated path has it set before UnlockCell
-            // fires.
-            inventoryObjectInCell = item;
         }
 
         private void UnlockCell()
