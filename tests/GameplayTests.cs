@@ -79,6 +79,14 @@ namespace Tests
             return new GameplayOperation { GameplayEvent = e, GameplayAction = a, IsOnlyOnce = once, InventoryObject = with };
         }
 
+        protected InventoryObject Item(string name)
+        {
+            var go = Node(name);
+            go.AddComponent<UISprite>();
+            NGUITools.AddWidgetCollider(go);
+            return go.AddComponent<InventoryObject>();
+        }
+
         protected UIChangeLocationButtonController Button(Side type)
         {
             var go = Node(type.ToString());
@@ -303,6 +311,39 @@ namespace Tests
             Assert.False(game.IsWin);
             UICamera.Click(second.gameObject);
             Assert.True(game.IsWin);
+        }
+
+        [Fact]
+        public void ClickWithASelectedItemRunsTheItemsOperationsInstead()
+        {
+            var hall = Room("Hall", true);
+            var door = Obj("Door", hall);
+            var key = Item("Key");
+            var coin = Item("Coin");
+            Set(door, "operationsList", new List<GameplayOperation>
+            {
+                On(GameplayEvent.ClickWithGameplayObject, Act<HideAction>(a => a.ActionObject = door), true, key),
+                On(GameplayEvent.ClickWithInventoryObject, Act<ChangeGameplayObjectPositionByAction>(a => { a.ActionObject = door; a.Position = new Vector2i(1, 0); })),
+                On(GameplayEvent.SimpleClick, Act<ChangeGameplayObjectRotationByAction>(a => { a.ActionObject = door; a.RotationDegrees = 90; })),
+            });
+            Play();
+            Inventory.Instance.AddObject(coin, null);
+            Inventory.Instance.AddObject(key, null);
+
+            coin.IsSelected = true;
+            UICamera.Click(door.gameObject);
+            Assert.True(door.IsVisible);
+            key.IsSelected = true;
+            UICamera.Click(door.gameObject);
+            Assert.False(door.IsVisible);
+            door.IsVisible = true;
+            UICamera.Click(door.gameObject);
+            Assert.True(door.IsVisible);
+            Assert.Equal(new Vector2i(3, 0), door.Position);
+            Assert.Equal(0, door.Rotation);
+            key.IsSelected = false;
+            UICamera.Click(door.gameObject);
+            Assert.Equal(90, door.Rotation);
         }
     }
 }

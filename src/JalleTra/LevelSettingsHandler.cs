@@ -169,6 +169,8 @@ namespace JalleTra
 			{
 				Debug.Log("path = "+path+" do not exist!");				
 			}
+
+			LoadInventoryObjectsData();
 		}
 
 		protected void LoadInventoryObjectsData()

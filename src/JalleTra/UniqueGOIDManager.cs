@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,12 +9,15 @@ namespace JalleTra
     /// <summary>
     /// Gives each game object and gameplay action a number that stays the same when its scene is
     /// loaded again, so saved records find their objects. The number is a hash of what the scene
-    /// builds the same way each time: the scene's name, the object's path of names and sibling
-    /// indices, and for an action its index among its object's components.
+    /// builds the same way each time and play does not change: the scene's name, the object's path
+    /// of names (with the count of earlier siblings of the same name), and for an action its index
+    /// among its object's components. An object keeps the number it was first given.
     /// </summary>
     public class UniqueGOIDManager
     {
         private static UniqueGOIDManager m_Instance;
+
+        private readonly ConditionalWeakTable<object, object> _ids = new ConditionalWeakTable<object, object>();
 
         public static UniqueGOIDManager Instance
         {
@@ -29,25 +33,33 @@ namespace JalleTra
 
         public int GetObjectID(GameObject go)
         {
-            return Hash(PathOf(go));
+            return (int)_ids.GetValue(go, key => Hash(PathOf(go)));
         }
 
         public int GetObjectID(GameplayAction ga)
         {
             var components = ga.gameObject.GetComponents<Component>();
-            return Hash(PathOf(ga.gameObject) + ":" + ga.GetType().FullName + "#" + Array.IndexOf(components, ga));
+            return (int)_ids.GetValue(ga, key => Hash(PathOf(ga.gameObject) + ":" + ga.GetType().FullName + "#" + Array.IndexOf(components, ga)));
         }
 
         /// <summary>
-        /// A root is named alone, since objects kept from an earlier scene come before it; a child
-        /// also by its index among its siblings.
+        /// Sibling indices are not used: removing an object from play would change its later
+        /// siblings' ones.
         /// </summary>
         private static string PathOf(GameObject go)
         {
             var path = new StringBuilder();
             for (var t = go.transform; t != null; t = t.parent)
             {
-                path.Insert(0, t.parent == null ? "/" + t.name : "/" + t.name + "#" + t.GetSiblingIndex());
+                var sameNamed = 0;
+                for (var i = 0; t.parent != null && t.parent.GetChild(i) != t; i++)
+                {
+                    if (t.parent.GetChild(i).name == t.name)
+                    {
+                        sameNamed++;
+                    }
+                }
+                path.Insert(0, "/" + t.name + "#" + sameNamed);
             }
             return SceneManager.GetActiveScene().name + path;
         }
