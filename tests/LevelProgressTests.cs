@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using JalleTra;
 using JalleTra.Math;
 using JalleTra.Minigame;
@@ -22,23 +21,19 @@ namespace Tests
             Root.SetActive(false);
             var hall = Room("Hall", true);
             box = Obj("Box", hall);
-            Set(box, "operationsList", new List<GameplayOperation>
-            {
-                On(GameplayEvent.FirstClick, Act<ChangeGameplayObjectPositionToAction>(a => { a.ActionObject = box; a.Position = new Vector2i(5, 5); }), true),
-                On(GameplayEvent.NotFirstClick, Act<HideAction>(a => a.ActionObject = box)),
-            });
+            Ops(box, On(GameplayEvent.FirstClick, Act<ChangeGameplayObjectPositionToAction>(a => { a.ActionObject = box; a.Position = new Vector2i(5, 5); }), true),
+                On(GameplayEvent.NotFirstClick, Act<HideAction>(a => a.ActionObject = box)));
             ball = Obj("Ball", hall);
-            Set(ball, "operationsList", new List<GameplayOperation> { On(GameplayEvent.SimpleClick, Act<RemoveAction>(a => a.ActionObject = ball)) });
-            game = Game("Game", hall);
-            tile = Obj("Tile", game);
-            Set(tile, "operationsList", new List<GameplayOperation> { On(GameplayEvent.SimpleClick, Act<ChangeGameplayObjectPositionByAction>(a => { a.ActionObject = tile; a.Position = new Vector2i(1, 0); })) });
+            Ops(ball, On(GameplayEvent.SimpleClick, Act<RemoveAction>(a => a.ActionObject = ball)));
             var rule = ScriptableObject.CreateInstance<PositionRule>();
+            game = Game("Game", hall, rule);
+            tile = Obj("Tile", game);
+            Ops(tile, On(GameplayEvent.SimpleClick, MoveBy(tile, 1)));
             rule.PositionBlocks = new[] { new PositionBlock { gameplayObject = tile, positions = new[] { new Vector2i(9, 9) } } };
-            Set(game, "_winRule", rule);
             key = Item("Key");
             coin = Item("Coin");
-            Set(coin, "operationsList", new List<GameplayOperation> { On(GameplayEvent.FirstClick, Act<RemoveAction>(a => a.ActionObject = coin)) });
-            Set(key, "operationsList", new List<GameplayOperation> { On(GameplayEvent.FirstClick, Act<AddObjectToInventory>(a => a.ActionObject = key)) });
+            Ops(coin, On(GameplayEvent.FirstClick, Act<RemoveAction>(a => a.ActionObject = coin)));
+            Ops(key, On(GameplayEvent.FirstClick, Act<AddObjectToInventory>(a => a.ActionObject = key)));
             Play();
         }
 
