@@ -21,7 +21,7 @@ namespace Tests
             Root.SetActive(false);
             var hall = Room("Hall", true);
             box = Obj("Box", hall);
-            Ops(box, On(GameplayEvent.FirstClick, Act<ChangeGameplayObjectPositionToAction>(a => { a.ActionObject = box; a.Position = new Vector2i(5, 5); }), true),
+            Ops(box, On(GameplayEvent.SimpleClick, MoveBy(box, 5), true),
                 On(GameplayEvent.NotFirstClick, Act<HideAction>(a => a.ActionObject = box)));
             ball = Obj("Ball", hall);
             Ops(ball, On(GameplayEvent.SimpleClick, Act<RemoveAction>(a => a.ActionObject = ball)));
@@ -61,10 +61,10 @@ namespace Tests
             Assert.False(game == null || game.IsWin);
             Assert.Equal(new Vector2i(0, 0), tile.Position);
             Assert.Equal(new[] { key }, Inventory.Instance.AddedInventoryObjects);
-            Assert.Equal(new Vector2i(5, 5), box.Position);
+            Assert.Equal(new Vector2i(5, 0), box.Position);
             UICamera.Click(box.gameObject);
             Assert.False(box.IsVisible);
-            Assert.Equal(new Vector2i(5, 5), box.Position);
+            Assert.Equal(new Vector2i(5, 0), box.Position);
         }
     }
 }
