@@ -118,6 +118,21 @@ namespace JalleTra
         }
 
         /// <summary>
+        /// The inventory actions are passed this gameObject, which the item flies from; an item
+        /// taken from the scene keeps the inventory order, as one taken from a minigame does.
+        /// </summary>
+        protected override bool InvokeGameplayAction(GameplayAction gameAction)
+        {
+            var currentType = gameAction.GetType();
+            if (currentType == typeof(AddObjectToInventory) || currentType == typeof(RemoveObjectAndAddObjectToInventory))
+            {
+                Inventory.Instance.NeedSorting = false;
+                return base.InvokeGameplayAction(gameAction, new object[] {gameObject});
+            }
+            return base.InvokeGameplayAction(gameAction);
+        }
+
+        /// <summary>
         /// While an animation plays, RotationChanged is raised as the notify modes ask: on its
         /// first frame, on every frame, or once it has ended.
         /// </summary>
