@@ -1,21 +1,103 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace JalleTra.StateMachine
 {
     /// <summary>
     /// A level's course: its progress saved and restored, the win, and what comes after it.
     /// </summary>
-    public class LevelHelper
+    public class LevelHelper : LevelSettingsHandler
     {
-        public void WinLevel()
+        /// <summary>
+        /// Watches scene loads, so a level whose progress was saved gets it back when it is entered
+        /// again.
+        /// </summary>
+        public LevelHelper()
         {
-            throw new NotImplementedException("issue 6");
+            SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
+        /// <summary>
+        /// Completes the actual level and drops the saved progress, which belonged to it, so the
+        /// level opened next starts fresh.
+        /// </summary>
+        public void WinLevel()
+        {
+            PackConfigManager.Instance.CompleteLevel();
+            RemoveFilesOfContainingFolder("Minigames");
+            RemoveFilesOfContainingFolder("GameplayObjects");
+            RemoveFilesOfContainingFolder("Inventory");
+            RemoveFilesOfContainingFolder("InventoryObjects");
+        }
+
+        /// <summary>
+        /// Loads the level after the actual one behind the load screen. Past the last level the game
+        /// is won, a closed next pack shows the lock and a next level that is not open fails.
+        /// </summary>
         public void LoadNextLevel(Action winGame, Action lockPack, Action fail, GameObject loadScreen)
         {
-            throw new NotImplementedException("issue 6");
+            PackConfigManager packConfig = PackConfigManager.Instance;
+            int nextIndex = packConfig.GetFullIndex(packConfig.ActualPackIndex, packConfig.ActualLevelIndex) + 1;
+            if (nextIndex >= packConfig.GetFullLevelList().Count)
+            {
+                winGame();
+                return;
+            }
+            int packIndex = packConfig.GetPackIndexByFullIndex(nextIndex);
+            if (!packConfig.GetPackByIndex(packIndex).IsPackOpen)
+            {
+                lockPack();
+                return;
+            }
+            GameLevel nextLevel = packConfig.GetFullLevelList()[nextIndex];
+            if (nextLevel.CurrentLevelState != LevelState.Level_Open && nextLevel.CurrentLevelState != LevelState.Level_Complete)
+            {
+                fail();
+                return;
+            }
+            packConfig.ActualPackIndex = packIndex;
+            packConfig.ActualLevelIndex = packConfig.GetLevelIndexByFullIndex(nextIndex);
+            loadScreen.SetActive(true);
+            Application.LoadLevel(nextLevel.LevelSceneName);
+        }
+
+        /// <summary>
+        /// Saves the progress of the level being played, when the player leaves it for a menu or the
+        /// application pauses. Only the last opened level keeps its progress.
+        /// </summary>
+        public void SaveLevel()
+        {
+            if (IsHandledLevelScene(SceneManager.GetActiveScene().name))
+            {
+                SaveMinigameData();
+                SaveGameplayObjectsData();
+                SaveInventoryData();
+            }
+        }
+
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            if (IsHandledLevelScene(scene.name))
+            {
+                LoadMinigamesData();
+                LoadGameplayObjectData();
+                LoadInventoryObjectsData();
+                LoadInventoryData();
+            }
+        }
+
+        /// <summary>
+        /// True when a level is being played, the scene is its own and that level keeps its progress.
+        /// </summary>
+        private bool IsHandledLevelScene(string sceneName)
+        {
+            PackConfigManager packConfig = PackConfigManager.Instance;
+            if (packConfig.ActualPackIndex < 0 || packConfig.ActualLevelIndex < 0)
+            {
+                return false;
+            }
+            return packConfig.GetActualLevel().LevelSceneName == sceneName && CanHandleLevelDataForLevel(packConfig.ActualLevelIndex);
         }
     }
 }

@@ -6,6 +6,7 @@ namespace JalleTra.UILogic
     /// <summary>
     /// Opens menus inside the scene when a menu controller is registered and otherwise loads the
     /// scene with the same name.
+    /// The level's progress is saved first, as the player may leave the level from these menus.
     /// </summary>
     public class UIGamePlayPanelController : MonoBehaviour
     {
@@ -13,6 +14,7 @@ namespace JalleTra.UILogic
         public void OnHintButtonClick ()
         {
 			GameManager.Instance.AudioManager.PlaySound("Tap the screen");
+			GameManager.Instance.LevelHelper.SaveLevel();
             if(GameManager.Instance.GameMenuController != null )
             {
                 GameManager.Instance.GameMenuController.OpenMenu("HelpMenu");
@@ -26,6 +28,7 @@ namespace JalleTra.UILogic
 		public void OnSettingsButtonClick()
         {
 			GameManager.Instance.AudioManager.PlaySound("Tap the screen");
+			GameManager.Instance.LevelHelper.SaveLevel();
             if(GameManager.Instance.GameMenuController != null )
             {
                 GameManager.Instance.GameMenuController.OpenMenu("GameplayOptionsMenu");
@@ -44,6 +47,7 @@ namespace JalleTra.UILogic
         public void OnItemButtonClick()
         {
             GameManager.Instance.AudioManager.PlaySound("Tap the screen");
+            GameManager.Instance.LevelHelper.SaveLevel();
             if (GameManager.Instance.GameMenuController != null)
             {
                 GameManager.Instance.GameMenuController.OpenMenu("ScarabsStatus");
@@ -55,6 +59,7 @@ namespace JalleTra.UILogic
         {
             Debug.Log("MORE GAMES");
             GameManager.Instance.AudioManager.PlaySound("Tap the screen");
+            GameManager.Instance.LevelHelper.SaveLevel();
             if (GameManager.Instance.GameMenuController != null)
             {
                 // Records the exit target before opening, for use by the more games menu.
