@@ -323,6 +323,11 @@ namespace UnityEngine.SceneManagement
             return new Scene { name = Host.ActiveScene };
         }
 
+        internal static void ForgetHandlers()
+        {
+            sceneLoaded = null;
+        }
+
         internal static void RaiseSceneLoaded(string name)
         {
             if (sceneLoaded != null)
