@@ -73,6 +73,17 @@ namespace JalleTra
             videoAdHelper.InitVideoAd();
         }
 
+        /// <summary>
+        /// A pause may end the run, so the level's progress is saved first.
+        /// </summary>
+        private void OnApplicationPause(bool isPause)
+        {
+            if (isPause)
+            {
+                levelHelper.SaveLevel();
+            }
+        }
+
         public AudioManager AudioManager
         {
             get { return audioManager; }
