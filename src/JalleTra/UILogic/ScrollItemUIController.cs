@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace JalleTra.UILogic
@@ -8,24 +7,66 @@ namespace JalleTra.UILogic
     /// </summary>
     public class ScrollItemUIController : MonoBehaviour
     {
+        /// <summary>
+        /// The card's background; a picture that is not a level's is shown on it.
+        /// </summary>
+        [SerializeField]
+        private UISprite backgroundSprite;
+
+        /// <summary>
+        /// A level's picture, shown over the background.
+        /// </summary>
+        [SerializeField]
+        private UISprite levelImageSprite;
+
+        /// <summary>
+        /// The sign of the card's state (complete, open, closed, locked or hidden).
+        /// </summary>
+        [SerializeField]
+        private UISprite stateSprite;
+
+        [SerializeField]
+        private UILabel captionLabel;
+
+        private UIScrollItemState itemState;
+
+        /// <summary>
+        /// These sprite names must exist in the atlas used by the state sprite, one for each
+        /// UIScrollItemState in its order.
+        /// </summary>
+        private string[] stateSpriteNames = { "item_complete", "item_open", "item_close", "item_lock", "item_hidden" };
+
         public void SetItemState(UIScrollItemState state)
         {
-            throw new NotImplementedException("issue 5");
+            this.itemState = state;
+            this.stateSprite.spriteName = this.stateSpriteNames[(int)state];
         }
 
         public UIScrollItemState GetItemState()
         {
-            throw new NotImplementedException("issue 5");
+            return this.itemState;
         }
 
+        /// <summary>
+        /// A level's picture goes on the level image; any other picture goes on the background,
+        /// and the level image is hidden.
+        /// </summary>
         public void SetBackgroundImage(string imageName, bool isLevelImage)
         {
-            throw new NotImplementedException("issue 5");
+            this.levelImageSprite.enabled = isLevelImage;
+            if (isLevelImage)
+            {
+                this.levelImageSprite.spriteName = imageName;
+            }
+            else
+            {
+                this.backgroundSprite.spriteName = imageName;
+            }
         }
 
         public void SetItemCaption(string caption)
         {
-            throw new NotImplementedException("issue 5");
+            this.captionLabel.text = caption;
         }
     }
 }

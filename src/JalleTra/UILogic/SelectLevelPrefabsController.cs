@@ -215,6 +215,8 @@ public class SelectLevelPrefabsController : MonoBehaviour
 		
 		switch (level.CurrentLevelState)  
 		{
+		// A level of a pack not bought yet shows locked, as the bonus menu sells it.
+		case LevelState.Level_UnKnown:
 		case LevelState.Level_Lock: levelUIController.SetItemState(UIScrollItemState.item_Lock); break;
 		case LevelState.Level_Close: levelUIController.SetItemState(UIScrollItemState.item_Close); break;
 		case LevelState.Level_Open: levelUIController.SetItemState(UIScrollItemState.item_Open); break;
