@@ -1,0 +1,237 @@
+using JalleTra;
+using JalleTra.UILogic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 5, jobs 2-4: progress through the packs, choosing a level, collecting the special items.
+    /// </summary>
+    public class PacksTests : EngineTest
+    {
+        private static PackConfigManager Packs
+        {
+            get { return PackConfigManager.Instance; }
+        }
+
+        private static LevelState State(int fullIndex)
+        {
+            return Packs.GetFullLevelList()[fullIndex].CurrentLevelState;
+        }
+
+        private static void Play(int fullIndex)
+        {
+            Packs.SetActualPackByFullIndex(fullIndex);
+            Packs.SetActualIndexByFull(fullIndex);
+        }
+
+        private static T Ui<T>(string name) where T : UIWidget
+        {
+            return new GameObject(name).AddComponent<T>();
+        }
+
+        /// <summary>A level card as the select-level scene holds it.</summary>
+        private static GameObject Card(float x)
+        {
+            var card = new GameObject("Card");
+            card.transform.localPosition = new Vector3(x, 0f, 0f);
+            card.AddComponent<BoxCollider>();
+            card.AddComponent<LevelUIClickController>();
+            var ui = card.AddComponent<LevelUIController>();
+            Host.SetField(ui, "backgroundSprite", Ui<UISprite>("Background"));
+            Host.SetField(ui, "levelImageSprite", Ui<UISprite>("Picture"));
+            Host.SetField(ui, "stateSprite", Ui<UISprite>("State"));
+            Host.SetField(ui, "captionLabel", Ui<UILabel>("Caption"));
+            return card;
+        }
+
+        private static string Picture(GameObject card)
+        {
+            return ((UISprite)typeof(ScrollItemUIController).GetField("levelImageSprite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(card.GetComponent<LevelUIController>())).spriteName;
+        }
+
+        /// <summary>The select-level scene: its menu, three cards and a spare, the arrows.</summary>
+        private static SelectLevelMenuController SelectLevelScene(bool animate, out GameObject[] cards)
+        {
+            cards = new[] { Card(-250f), Card(0f), Card(250f) };
+            var root = new GameObject("SelectLevelMenu");
+            root.SetActive(false);
+            var prefabs = root.AddComponent<SelectLevelPrefabsController>();
+            Host.SetField(prefabs, "prefabLevelList", cards.Clone());
+            Host.SetField(prefabs, "additionalLevelPrefab", Card(500f));
+            Host.SetField(prefabs, "useAnimation", animate);
+            var menu = root.AddComponent<SelectLevelMenuController>();
+            menu.levelUIController = prefabs;
+            menu.leftButton = new GameObject("Left");
+            menu.rightButton = new GameObject("Right");
+            root.SetActive(true);
+            Host.Step();
+            return menu;
+        }
+
+        [Fact]
+        public void CompletingLevelsOpensTheNextAndABoughtPackOpensItsFirstLevel()
+        {
+            Assert.Equal(24, Packs.GetFullLevelList().Count);
+            Assert.True(Packs.GetPackByIndex(0).IsPackOpen);
+            Assert.False(Packs.GetPackByIndex(1).IsPackOpen);
+            Assert.Equal(LevelState.Level_Open, State(0));
+
+            Play(0);
+            Packs.CompleteLevel();
+            Assert.Equal(LevelState.Level_Complete, State(0));
+            Assert.Equal(LevelState.Level_Open, State(1));
+            Assert.Equal(0, ((UserData)SettingsSystem.UserSettings.Get(typeof(UserData))).SavedLevelIndex);
+
+            // The last level of pack 0 opens pack 1 only once it is bought.
+            Play(7);
+            Packs.CompleteLevel();
+            Assert.Equal(LevelState.Level_Complete, State(7));
+            Assert.Equal(LevelState.Level_UnKnown, State(8));
+            Packs.UnlockPack(PurchaseIDType.Pack1);
+            Assert.True(Packs.GetPackByIndex(1).IsPackOpen);
+            Assert.Equal(LevelState.Level_Open, State(8));
+            Assert.Equal(LevelState.Level_Close, State(9));
+            Packs.CompleteLevel();
+            Assert.Equal(LevelState.Level_Open, State(8));
+
+            // The progress is kept in the user settings.
+            var saved = (GamePacks)SettingsSystem.UserSettings.Get(typeof(GamePacks));
+            Assert.True(saved.Packs[1].IsPackOpen);
+            Assert.Equal(LevelState.Level_Complete, saved.Packs[0].GetLevelByIndex(0).CurrentLevelState);
+        }
+
+        [Fact]
+        public void FullIndexesFollowThePacksSizes()
+        {
+            Assert.Equal(8, Packs.GetFullIndex(1, 0));
+            Assert.Equal(15, Packs.GetFullIndex(2, 3));
+            Assert.Equal(2, Packs.GetPackIndexByFullIndex(15));
+            Assert.Equal(3, Packs.GetLevelIndexByFullIndex(15));
+            Assert.Same(Packs.GetPackByIndex(2), Packs.GetPackByFullIndex(15));
+            Assert.Equal(7, Packs.GetFullIndexBySceneName("Level8"));
+            // Past the last level everything falls back to the first pack.
+            Assert.Equal(0, Packs.GetPackIndexByFullIndex(24));
+            Assert.Equal(0, Packs.GetLevelIndexByFullIndex(24));
+            Assert.Same(Packs.GetPackByIndex(0), Packs.GetPackByFullIndex(24));
+
+            Play(13);
+            Assert.Equal(2, Packs.ActualPackIndex);
+            Assert.Equal(1, Packs.ActualLevelIndex);
+            Assert.Same(Packs.GetFullLevelList()[13], Packs.GetActualLevel());
+            Packs.ActualLevelIndex = -5;
+            Assert.Equal(-1, Packs.ActualLevelIndex);
+            Assert.Null(Packs.GetActualLevel());
+        }
+
+        [Fact]
+        public void CompletingNeverMovesALevelBackAndNeedsBothIndexes()
+        {
+            Packs.CompleteLevel();
+            Assert.Contains("Error: not correct indexes", Host.TakeLog());
+
+            Play(1);
+            Packs.CompleteLevel();
+            Play(0);
+            Packs.CompleteLevel();
+            Assert.Equal(LevelState.Level_Complete, State(1));
+            Assert.Equal(LevelState.Level_Open, State(2));
+
+            // Unlocking changes only unknown levels, and an open pack not at all.
+            Packs.UnlockPack(4);
+            Play(20);
+            Packs.CompleteLevel();
+            Play(23);
+            Packs.CompleteLevel();
+            Packs.UnlockPack(4);
+            Assert.Equal(LevelState.Level_Complete, State(20));
+            Assert.Equal(LevelState.Level_Open, State(21));
+            Assert.Equal(LevelState.Level_Complete, State(23));
+        }
+
+        [Fact]
+        public void SelectLevelMenuPagesCardsAndStartsAnOpenLevel()
+        {
+            GameObject[] cards;
+            var menu = SelectLevelScene(false, out cards);
+            Assert.Equal(LevelState.Level_Open, State(0));
+            Assert.Equal(UIScrollItemState.item_Open, cards[0].GetComponent<LevelUIController>().GetItemState());
+            Assert.Equal(UIScrollItemState.item_Close, cards[1].GetComponent<LevelUIController>().GetItemState());
+            Assert.Equal("Level1", Picture(cards[0]));
+            Assert.False(menu.leftButton.activeSelf);
+            Assert.True(menu.rightButton.activeSelf);
+
+            menu.OnRightButtonClick();
+            Assert.Equal(1, menu.levelUIController.StartPrefabIndex);
+            Assert.Equal("Level2", Picture(cards[0]));
+            Assert.Equal(3, cards[2].GetComponent<LevelUIClickController>().CurrentLevelIndex);
+            Assert.True(menu.leftButton.activeSelf);
+            menu.OnLeftButtonClick();
+            Assert.Equal("Level1", Picture(cards[0]));
+
+            Assert.True(UICamera.Click(cards[0]));
+            Host.Step();
+            Assert.Equal("Level1", Host.ActiveScene);
+            Assert.Equal(0, Packs.ActualPackIndex);
+            Assert.Equal(0, Packs.ActualLevelIndex);
+        }
+
+        [Fact]
+        public void AnimatedPagingSlidesTheSpareCardIn()
+        {
+            GameObject[] cards;
+            var menu = SelectLevelScene(true, out cards);
+            menu.OnRightButtonClick();
+            menu.OnRightButtonClick();
+            Assert.Equal(1, menu.levelUIController.StartPrefabIndex);
+            Host.Advance(0.5f);
+            Host.Step();
+            var row = (GameObject[])typeof(SelectLevelPrefabsController).GetField("prefabLevelList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu.levelUIController);
+            Assert.Same(cards[1], row[0]);
+            Assert.Equal(new[] { -250f, 0f, 250f }, System.Array.ConvertAll(row, c => c.transform.localPosition.x));
+            Assert.Equal("Level4", Picture(row[2]));
+            Assert.Equal(3, row[2].GetComponent<LevelUIClickController>().CurrentLevelIndex);
+        }
+
+        [Theory]
+        [InlineData(10, LevelState.Level_UnKnown, "BonusMenu", TransitionMenuType.transition_Bonus, "SelectLevelMenu")]
+        [InlineData(1, LevelState.Level_Hidden, "ItemCollectionStatus", TransitionMenuType.transition_SecretRoom, "SelectLevelMenu")]
+        [InlineData(1, LevelState.Level_Close, "SelectLevelMenu", TransitionMenuType.transition_Bonus, "StartMenu")]
+        public void OtherCardsLeadWhereTheMenusLead(int level, LevelState state, string scene, TransitionMenuType back, string backTo)
+        {
+            Packs.GetFullLevelList()[level].CurrentLevelState = state;
+            GameManager.Instance.forcedUIStartLevelIndex = level;
+            Host.LoadSceneNow("SelectLevelMenu");
+            GameObject[] cards;
+            SelectLevelScene(false, out cards);
+            UICamera.Click(cards[0]);
+            Host.Step();
+            Assert.Equal(scene, Host.ActiveScene);
+            Assert.Equal(backTo, GameManager.Instance.lastTransition[back]);
+            Assert.Equal(-1, Packs.ActualLevelIndex);
+        }
+
+        [Fact]
+        public void PackItemOpensOnlyAnOpenPack()
+        {
+            var pack = new GameObject("Pack");
+            pack.SetActive(false);
+            var item = pack.AddComponent<UIPackItemController>();
+            item.ribbonSprite = Ui<UISprite>("Ribbon");
+            item.ribbonCloseCrossSprite = Ui<UISprite>("Cross");
+            item.circleMaskSprite = Ui<UISprite>("Mask");
+            pack.AddComponent<BoxCollider>();
+            pack.SetActive(true);
+            item.PackIndex = 1;
+            UICamera.Click(pack);
+            Host.Step();
+            Assert.Equal(-1, Packs.ActualPackIndex);
+            Packs.UnlockPack(1);
+            UICamera.Click(pack);
+            Host.Step();
+            Assert.Equal("SelectLevelMenu", Host.ActiveScene);
+            Assert.Equal(1, Packs.ActualPackIndex);
+        }
+    }
+}
