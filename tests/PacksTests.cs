@@ -46,9 +46,22 @@ namespace Tests
             return card;
         }
 
+        private static T Field<T>(object owner, string name)
+        {
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            for (var type = owner.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, flags);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+        }
+
         private static string Picture(GameObject card)
         {
-            return ((UISprite)typeof(ScrollItemUIController).GetField("levelImageSprite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(card.GetComponent<LevelUIController>())).spriteName;
+            return Field<UISprite>(card.GetComponent<LevelUIController>(), "levelImageSprite").spriteName;
         }
 
         /// <summary>The select-level scene: its menu, three cards and a spare, the arrows.</summary>
@@ -159,6 +172,7 @@ namespace Tests
             Assert.Equal(UIScrollItemState.item_Open, cards[0].GetComponent<LevelUIController>().GetItemState());
             Assert.Equal(UIScrollItemState.item_Close, cards[1].GetComponent<LevelUIController>().GetItemState());
             Assert.Equal("Level1", Picture(cards[0]));
+            Assert.Equal("Level 2", Field<UILabel>(cards[1].GetComponent<LevelUIController>(), "captionLabel").text);
             Assert.False(menu.leftButton.activeSelf);
             Assert.True(menu.rightButton.activeSelf);
 
@@ -187,7 +201,7 @@ namespace Tests
             Assert.Equal(1, menu.levelUIController.StartPrefabIndex);
             Host.Advance(0.5f);
             Host.Step();
-            var row = (GameObject[])typeof(SelectLevelPrefabsController).GetField("prefabLevelList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu.levelUIController);
+            var row = Field<GameObject[]>(menu.levelUIController, "prefabLevelList");
             Assert.Same(cards[1], row[0]);
             Assert.Equal(new[] { -250f, 0f, 250f }, System.Array.ConvertAll(row, c => c.transform.localPosition.x));
             Assert.Equal("Level4", Picture(row[2]));
