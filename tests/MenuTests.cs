@@ -1,0 +1,394 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using JalleTra;
+using JalleTra.UILogic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Issue 6: the options menus (job 1), finishing a level (2), the in-game menus (3), rate and
+    /// more games (4).
+    /// </summary>
+    public class MenuTests : EngineTest
+    {
+        private static readonly string[] PanelFields =
+        {
+            "backgroundPanel", "helpMenuPanel", "gameplayOptionsMenu", "bonusMenu", "howToPlayMenu", "walkthroughsMenu",
+            "moreGamesMenu", "rateMenu", "blackRateMenu", "watchMenu", "lockNextLevelMenu", "winGameMenu", "secretRoomMenu", "scarabsStatus"
+        };
+
+        private readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
+        private Location room;
+
+        private static GameManager Manager
+        {
+            get { return GameManager.Instance; }
+        }
+
+        private static PackConfigManager Packs
+        {
+            get { return PackConfigManager.Instance; }
+        }
+
+        private static void Play(int fullIndex)
+        {
+            Packs.SetActualPackByFullIndex(fullIndex);
+            Packs.SetActualIndexByFull(fullIndex);
+        }
+
+        private static GameObject Inactive(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
+        private static T Child<T>(GameObject parent) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.transform.parent = parent.transform;
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>A menu label as the options scenes hold it, pointed at its menu.</summary>
+        private static UILabel Label<T>(MonoBehaviour menu) where T : MonoBehaviour
+        {
+            var go = Inactive(typeof(T).Name);
+            var label = go.AddComponent<UILabel>();
+            Host.SetField(go.AddComponent<T>(), "optMenuController", menu);
+            go.SetActive(true);
+            return label;
+        }
+
+        /// <summary>The camera, the UI root and the prefabs the loading alert needs.</summary>
+        private static void AlertScene()
+        {
+            new GameObject("Camera", typeof(Camera)).transform.parent = new GameObject("UI Root").transform;
+            Host.RegisterPrefab("UI/BlackoutPanel", root => Child<UISprite>(root));
+            Host.RegisterPrefab(GameConstants.AlertPrefabName, root =>
+            {
+                var alert = root.AddComponent<AlertUIController>();
+                Host.SetField(alert, "resultCaption", Child<UILabel>(root));
+                Host.SetField(alert, "text", Child<UILabel>(root));
+                Host.SetField(alert, "titleBackground", Child<UISprite>(root));
+            });
+        }
+
+        /// <summary>The loading alert, shown or hidden; null before one was made.</summary>
+        private static GameObject Alert()
+        {
+            var alerts = Resources.FindObjectsOfTypeAll(typeof(AlertUIController));
+            return alerts.Length == 0 ? null : ((AlertUIController)alerts[0]).gameObject;
+        }
+
+        /// <summary>
+        /// A level with its location, the gameplay panel and the in-game menu controller over its
+        /// panels; the menu panels get their controllers.
+        /// </summary>
+        private UIGamePlayPanelController Level()
+        {
+            room = new GameObject("Room").AddComponent<Location>();
+            room.IsRoot = true;
+            var menu = Inactive("InGameMenu").AddComponent<InGameMenuController>();
+            foreach (var field in PanelFields)
+            {
+                panels[field] = Inactive(field);
+                Host.SetField(menu, field, panels[field].AddComponent<UIPanel>());
+            }
+            panels["helpMenuPanel"].AddComponent<HelpMenuController>();
+            panels["gameplayOptionsMenu"].AddComponent<GameplayOptionsMenuController>();
+            panels["howToPlayMenu"].AddComponent<HowToPlayMenuController>();
+            panels["moreGamesMenu"].AddComponent<MoreGamesMenuController>();
+            panels["rateMenu"].AddComponent<RateMenuController>();
+            panels["blackRateMenu"].AddComponent<RateMenuController>();
+            menu.gameObject.SetActive(true);
+            return new GameObject("GamePlayPanel").AddComponent<UIGamePlayPanelControllerWithRate>();
+        }
+
+        private T Menu<T>(string field) where T : Component
+        {
+            return panels[field].GetComponent<T>();
+        }
+
+        /// <summary>Which of the level's menu panels are shown, and whether the location is.</summary>
+        private string Shown()
+        {
+            var shown = new List<string>();
+            foreach (var pair in panels)
+            {
+                if (pair.Value.activeSelf)
+                {
+                    shown.Add(pair.Key);
+                }
+            }
+            shown.Add(room.gameObject.activeSelf ? "room" : "no room");
+            return string.Join(" ", shown);
+        }
+
+        private static void StepUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+            {
+                Host.Step();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static string FreeUrl()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return "http://127.0.0.1:" + port + "/";
+        }
+
+        /// <summary>Serves the body to every request on 127.0.0.1 at a free port.</summary>
+        private static HttpListener Serve(string body, out string url)
+        {
+            url = FreeUrl();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    try
+                    {
+                        var context = listener.GetContext();
+                        var bytes = Encoding.UTF8.GetBytes(body);
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            });
+            return listener;
+        }
+
+        private static void InternetAt(string url)
+        {
+            var app = (AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings));
+            app.internetCheckURL = url;
+            SettingsSystem.ApplicationSettings.Set(app);
+        }
+
+        [Fact]
+        public void OptionsMenusSwitchMusicAndSoundAndTheirLabelsFollow()
+        {
+            var options = new GameObject("OptionsMenu").AddComponent<OptionsMenuController>();
+            var labels = new[] { Label<OptionsMenuMusicLabelController>(options), Label<OptionsMenuSoundLabelController>(options) };
+            Host.Step();
+            Assert.Equal("Music: on Sound: on", labels[0].text + " " + labels[1].text);
+            options.OnMuteMusicButtonClick();
+            options.OnMuteSFXButtonClick();
+            Assert.True(Manager.AudioManager.MuteMusic && Manager.AudioManager.MuteSFX);
+            Assert.Equal("Music: off Sound: off", labels[0].text + " " + labels[1].text);
+
+            var gameplay = new GameObject("GameplayOptionsMenu").AddComponent<GameplayOptionsMenuController>();
+            labels = new[] { Label<GameplayMusicLabelController>(gameplay), Label<GameplaySoundLabelController>(gameplay) };
+            Host.Step();
+            Assert.Equal("Music: off Sound: off", labels[0].text + " " + labels[1].text);
+            gameplay.OnMusicButtonClick();
+            gameplay.OnSoundButtonClick();
+            Assert.False(Manager.AudioManager.MuteMusic || Manager.AudioManager.MuteSFX);
+            Assert.Equal("Music: on Sound: on", labels[0].text + " " + labels[1].text);
+        }
+
+        [Fact]
+        public void WinningALevelOpensAndLoadsTheNextBehindTheLoadingAlert()
+        {
+            AlertScene();
+            Play(0);
+            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
+            door.LevelName = "[Next Level]";
+
+            Assert.True(door.Invoke());
+
+            Assert.Equal(LevelState.Level_Complete, Packs.GetFullLevelList()[0].CurrentLevelState);
+            Assert.Equal(LevelState.Level_Open, Packs.GetFullLevelList()[1].CurrentLevelState);
+            Assert.Contains(Alert().GetComponentsInChildren<UILabel>(), label => label.text == "Loading...");
+            Host.Step();
+            Assert.Equal("Level2", Host.ActiveScene);
+            Assert.Equal(1, Packs.ActualLevelIndex);
+        }
+
+        [Theory]
+        [InlineData("[Next Level]", 7, "backgroundPanel lockNextLevelMenu no room")]
+        [InlineData("[Next Level]", 23, "backgroundPanel winGameMenu no room")]
+        [InlineData("[Win all Game]", 2, "backgroundPanel winGameMenu no room")]
+        [InlineData("Level9", 2, "backgroundPanel lockNextLevelMenu no room")]
+        [InlineData("Level5", 2, "StartMenu")]
+        public void AFinishedLevelLeadsToTheLockTheWinOrTheStart(string levelName, int played, string expected)
+        {
+            AlertScene();
+            Level();
+            Play(played);
+            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
+            door.LevelName = levelName;
+
+            door.Invoke();
+            Assert.False(Alert().activeSelf);
+            Host.Step();
+
+            Assert.Equal(expected, expected == "StartMenu" ? Host.ActiveScene : Shown());
+        }
+
+        [Fact]
+        public void ARatingIsAskedBeforeTheNextLevelLoadsOnlyUntilTheLevelWasRated()
+        {
+            AlertScene();
+            Level();
+            Play(3);
+            Host.Step();
+            Assert.True(Manager.NeedRate);
+            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
+            door.LevelName = "[Next Level]";
+
+            door.Invoke();
+            Assert.Equal("backgroundPanel blackRateMenu no room", Shown());
+            Assert.Equal(3, UIGamePlayPanelControllerWithRate.LastRatedLevel);
+            Assert.Null(Alert());
+
+            Input.PressKey(KeyCode.Escape);
+            Host.Step();
+            Assert.Equal("room", Shown());
+            Assert.True(Alert().activeSelf);
+            Host.Step();
+            Assert.Equal("Level5", Host.ActiveScene);
+
+            Level();
+            Play(3);
+            Host.Step();
+            Assert.False(Manager.NeedRate);
+        }
+
+        [Fact]
+        public void TheGameplayPanelOpensTheMenusOverTheLevelAndTheirButtonsGoBack()
+        {
+            var panel = Level();
+            Host.Step();
+
+            panel.OnHintButtonClick();
+            Assert.Equal("backgroundPanel helpMenuPanel no room", Shown());
+            Input.PressKey(KeyCode.Escape);
+            Host.Step();
+            Assert.Equal("room", Shown());
+
+            panel.OnSettingsButtonClick();
+            Menu<GameplayOptionsMenuController>("gameplayOptionsMenu").OnHowToPlayButtonClick();
+            Assert.Equal("backgroundPanel howToPlayMenu no room", Shown());
+            Menu<HowToPlayMenuController>("howToPlayMenu").OnBackButtonClick();
+            Menu<GameplayOptionsMenuController>("gameplayOptionsMenu").OnMoreGamesButtonClick();
+            Menu<MoreGamesMenuController>("moreGamesMenu").OnRateButtonClick();
+            Assert.Equal("backgroundPanel rateMenu no room", Shown());
+            Menu<RateMenuController>("rateMenu").OnSkipButtonClick();
+            Menu<MoreGamesMenuController>("moreGamesMenu").OnBackButtonClick();
+            Assert.Equal("backgroundPanel gameplayOptionsMenu no room", Shown());
+            Input.PressKey(KeyCode.Escape);
+            Host.Step();
+            Assert.Equal("room", Shown());
+
+            panel.OnMoreGamesButtonClick();
+            Assert.Equal("backgroundPanel moreGamesMenu no room", Shown());
+            Menu<MoreGamesMenuController>("moreGamesMenu").OnBackButtonClick();
+            panel.OnItemButtonClick();
+            Assert.Equal("backgroundPanel scarabsStatus no room", Shown());
+            Manager.GameMenuController.CloseItemsMenu();
+            Assert.Equal("room", Shown());
+        }
+
+        [Fact]
+        public void WithoutAMenuControllerTheButtonsLoadTheMenuScenesAndGoBack()
+        {
+            var scenes = new Dictionary<string, Type>
+            {
+                { "GameplayOptionsMenu", typeof(GameplayOptionsMenuController) }, { "HowToPlayMenu", typeof(HowToPlayMenuController) }
+            };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scenes.ContainsKey(scene.name))
+                {
+                    new GameObject(scene.name, scenes[scene.name]);
+                }
+            };
+            Play(0);
+            var visited = new List<string>();
+
+            new GameObject("GamePlayPanel").AddComponent<UIGamePlayPanelController>().OnSettingsButtonClick();
+            Host.Step();
+            visited.Add(Host.ActiveScene);
+            UnityEngine.Object.FindObjectOfType<GameplayOptionsMenuController>().OnHowToPlayButtonClick();
+            Host.Step();
+            visited.Add(Host.ActiveScene);
+            for (int i = 0; i < 2; i++)
+            {
+                Input.PressKey(KeyCode.Escape);
+                Host.Advance(0.1f);
+                visited.Add(Host.ActiveScene);
+            }
+            Assert.Equal(new[] { "GameplayOptionsMenu", "HowToPlayMenu", "GameplayOptionsMenu", "Level1" }, visited);
+        }
+
+        [Fact]
+        public void RateOpensTheStorePageWhenOnlineAndIsRemembered()
+        {
+            AlertScene();
+            var alert = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameConstants.AlertPrefabName, typeof(GameObject)))).GetComponent<AlertUIController>();
+            alert.gameObject.SetActive(false);
+            var go = Inactive("RateMenu");
+            var rate = go.AddComponent<RateMenuController>();
+            Host.SetField(rate, "alert", alert);
+            go.SetActive(true);
+
+            InternetAt(FreeUrl());
+            rate.OnRateButtonClick();
+            StepUntil(() => alert.gameObject.activeSelf);
+            Assert.Contains(alert.GetComponentsInChildren<UILabel>(), label => label.text == "Internet is not available");
+            Assert.Empty(Host.OpenedUrls);
+            Assert.False(UIGamePlayPanelControllerWithRate.WasRate);
+
+            string url;
+            using (Serve("", out url))
+            {
+                InternetAt(url);
+                rate.OnRateButtonClick();
+                StepUntil(() => Host.OpenedUrls.Count > 0);
+            }
+            Assert.Equal(new[] { "market://details?id=com.escape.game" }, Host.OpenedUrls);
+            Assert.True(UIGamePlayPanelControllerWithRate.WasRate);
+        }
+
+        [Fact]
+        public void MoreGamesDownloadOpensThePromotedGameOfTheFeed()
+        {
+            string url;
+            using (Serve("<promotions><promotion feature=\"MoreGamesFirstFeature\" url=\"market://first\"/>" +
+                "<promotion feature=\"MoreGamesSecondFeature\" url=\"market://second\"/></promotions>", out url))
+            {
+                SettingsSystem.ApplicationSettings.Set(new CustomPromotionSettings { XmlURL = url + "promotion.xml" });
+                var go = Inactive("MoreGamesMenu");
+                var loader = go.AddComponent<LoadCustomPromo>();
+                loader.featureType = CustomPromotion.FeatureType.MoreGamesSecondFeature;
+                var menu = go.AddComponent<MoreGamesMenuController>();
+                Host.SetField(menu, "moreGamesLoader", loader);
+                go.SetActive(true);
+
+                Host.Step();
+                StepUntil(() => GameObject.Find("WWWLoading") == null);
+                menu.OnDownloadButtonClick();
+            }
+            Assert.Equal(new[] { "market://second" }, Host.OpenedUrls);
+        }
+    }
+}
