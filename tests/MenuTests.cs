@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,12 +19,6 @@ namespace Tests
     /// </summary>
     public class MenuTests : EngineTest
     {
-        private static readonly string[] PanelFields =
-        {
-            "backgroundPanel", "helpMenuPanel", "gameplayOptionsMenu", "bonusMenu", "howToPlayMenu", "walkthroughsMenu",
-            "moreGamesMenu", "rateMenu", "blackRateMenu", "watchMenu", "lockNextLevelMenu", "winGameMenu", "secretRoomMenu", "scarabsStatus"
-        };
-
         private readonly Dictionary<string, GameObject> panels = new Dictionary<string, GameObject>();
         private Location room;
 
@@ -97,10 +92,13 @@ namespace Tests
             room = new GameObject("Room").AddComponent<Location>();
             room.IsRoot = true;
             var menu = Inactive("InGameMenu").AddComponent<InGameMenuController>();
-            foreach (var field in PanelFields)
+            foreach (var field in typeof(InGameMenuController).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                panels[field] = Inactive(field);
-                Host.SetField(menu, field, panels[field].AddComponent<UIPanel>());
+                if (field.FieldType == typeof(UIPanel))
+                {
+                    panels[field.Name] = Inactive(field.Name);
+                    field.SetValue(menu, panels[field.Name].AddComponent<UIPanel>());
+                }
             }
             panels["helpMenuPanel"].AddComponent<HelpMenuController>();
             panels["gameplayOptionsMenu"].AddComponent<GameplayOptionsMenuController>();
@@ -271,6 +269,63 @@ namespace Tests
             Play(3);
             Host.Step();
             Assert.False(Manager.NeedRate);
+        }
+
+        private static T Thing<T>(string name, GameObject room) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.parent = room.transform;
+            go.AddComponent<UIWidget>();
+            go.AddComponent<BoxCollider>();
+            return go.AddComponent<T>();
+        }
+
+        private static GameplayObject Box()
+        {
+            return UnityEngine.Object.FindObjectOfType<GameplayObject>();
+        }
+
+        [Fact]
+        public void ALevelLeftOrPausedIsRestoredWhenEnteredAgainUntilItIsWon()
+        {
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == "HelpMenu")
+                {
+                    new GameObject(scene.name, typeof(HelpMenuController));
+                    return;
+                }
+                var room = new GameObject("Room");
+                Thing<GameplayObject>("Box", room);
+                Thing<InventoryObject>("Key", room);
+                new GameObject("GamePlayPanel").AddComponent<UIGamePlayPanelController>();
+            };
+            Play(0);
+            Application.LoadLevel("Level1");
+            Host.Step();
+            Box().HideObject();
+            Inventory.Instance.AddObject(UnityEngine.Object.FindObjectOfType<InventoryObject>(), null);
+
+            UnityEngine.Object.FindObjectOfType<UIGamePlayPanelController>().OnHintButtonClick();
+            Host.Step();
+            Input.PressKey(KeyCode.Escape);
+            Host.Advance(0.1f);
+            Assert.Equal("Level1", Host.ActiveScene);
+            Assert.False(Box().IsVisible);
+            Assert.Single(Inventory.Instance.AddedInventoryObjects);
+
+            Box().ShowObject();
+            Host.Pause(true);
+            Application.LoadLevel("Level1");
+            Host.Step();
+            Assert.True(Box().IsVisible);
+
+            Manager.LevelHelper.WinLevel();
+            Play(1);
+            Application.LoadLevel("Level2");
+            Host.Step();
+            Assert.True(Box() != null && Box().IsVisible);
+            Assert.Empty(Inventory.Instance.AddedInventoryObjects);
         }
 
         [Fact]
