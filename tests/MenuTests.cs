@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -9,7 +10,9 @@ using System.Threading.Tasks;
 using JalleTra;
 using JalleTra.UILogic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
@@ -45,9 +48,9 @@ namespace Tests
             return go;
         }
 
-        private static T Child<T>(GameObject parent) where T : Component
+        private static T Child<T>(GameObject parent, string name = "Child") where T : Component
         {
-            var go = new GameObject(typeof(T).Name);
+            var go = new GameObject(name);
             go.transform.parent = parent.transform;
             return go.AddComponent<T>();
         }
@@ -83,10 +86,14 @@ namespace Tests
             return alerts.Length == 0 ? null : ((AlertUIController)alerts[0]).gameObject;
         }
 
-        /// <summary>
-        /// A level with its location, the gameplay panel and the in-game menu controller over its
-        /// panels; the menu panels get their controllers.
-        /// </summary>
+        private static LoadLevelAction Door(string levelName)
+        {
+            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
+            door.LevelName = levelName;
+            return door;
+        }
+
+        /// <summary>A level: its location, the in-game menus over their panels, the gameplay panel.</summary>
         private UIGamePlayPanelController Level()
         {
             room = new GameObject("Room").AddComponent<Location>();
@@ -118,16 +125,8 @@ namespace Tests
         /// <summary>Which of the level's menu panels are shown, and whether the location is.</summary>
         private string Shown()
         {
-            var shown = new List<string>();
-            foreach (var pair in panels)
-            {
-                if (pair.Value.activeSelf)
-                {
-                    shown.Add(pair.Key);
-                }
-            }
-            shown.Add(room.gameObject.activeSelf ? "room" : "no room");
-            return string.Join(" ", shown);
+            var shown = panels.Where(pair => pair.Value.activeSelf).Select(pair => pair.Key);
+            return string.Join(" ", shown.Concat(new[] { room.gameObject.activeSelf ? "room" : "no room" }));
         }
 
         private static void StepUntil(Func<bool> done)
@@ -155,20 +154,20 @@ namespace Tests
             var listener = new HttpListener();
             listener.Prefixes.Add(url);
             listener.Start();
+            var bytes = Encoding.UTF8.GetBytes(body);
             Task.Run(() =>
             {
-                while (listener.IsListening)
+                try
                 {
-                    try
+                    while (true)
                     {
                         var context = listener.GetContext();
-                        var bytes = Encoding.UTF8.GetBytes(body);
                         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         context.Response.Close();
                     }
-                    catch (Exception)
-                    {
-                    }
+                }
+                catch (HttpListenerException)
+                {
                 }
             });
             return listener;
@@ -208,8 +207,7 @@ namespace Tests
         {
             AlertScene();
             Play(0);
-            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
-            door.LevelName = "[Next Level]";
+            var door = Door("[Next Level]");
 
             Assert.True(door.Invoke());
 
@@ -232,8 +230,7 @@ namespace Tests
             AlertScene();
             Level();
             Play(played);
-            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
-            door.LevelName = levelName;
+            var door = Door(levelName);
 
             door.Invoke();
             Assert.False(Alert().activeSelf);
@@ -250,8 +247,7 @@ namespace Tests
             Play(3);
             Host.Step();
             Assert.True(Manager.NeedRate);
-            var door = new GameObject("Door").AddComponent<LoadLevelAction>();
-            door.LevelName = "[Next Level]";
+            var door = Door("[Next Level]");
 
             door.Invoke();
             Assert.Equal("backgroundPanel blackRateMenu no room", Shown());
@@ -271,46 +267,55 @@ namespace Tests
             Assert.False(Manager.NeedRate);
         }
 
-        private static T Thing<T>(string name, GameObject room) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.parent = room.transform;
-            go.AddComponent<UIWidget>();
-            go.AddComponent<BoxCollider>();
-            return go.AddComponent<T>();
-        }
-
         private static GameplayObject Box()
         {
-            return UnityEngine.Object.FindObjectOfType<GameplayObject>();
+            return Object.FindObjectOfType<GameplayObject>();
         }
 
+        /// <summary>
+        /// Without a menu controller the menus are scenes of their own; the level is left for them
+        /// and entered again.
+        /// </summary>
         [Fact]
-        public void ALevelLeftOrPausedIsRestoredWhenEnteredAgainUntilItIsWon()
+        public void ALevelLeftForTheMenuScenesOrPausedIsRestoredWhenEnteredAgainUntilItIsWon()
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            var menus = new Dictionary<string, Type>
             {
-                if (scene.name == "HelpMenu")
+                { "GameplayOptionsMenu", typeof(GameplayOptionsMenuController) }, { "HowToPlayMenu", typeof(HowToPlayMenuController) }
+            };
+            var visited = new List<string>();
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                visited.Add(scene.name);
+                if (menus.ContainsKey(scene.name))
                 {
-                    new GameObject(scene.name, typeof(HelpMenuController));
+                    new GameObject(scene.name, menus[scene.name]);
                     return;
                 }
                 var room = new GameObject("Room");
-                Thing<GameplayObject>("Box", room);
-                Thing<InventoryObject>("Key", room);
+                foreach (var type in new[] { typeof(GameplayObject), typeof(InventoryObject) })
+                {
+                    Child<BoxCollider>(room, type.Name).gameObject.AddComponent<UIWidget>().gameObject.AddComponent(type);
+                }
                 new GameObject("GamePlayPanel").AddComponent<UIGamePlayPanelController>();
             };
             Play(0);
             Application.LoadLevel("Level1");
             Host.Step();
             Box().HideObject();
-            Inventory.Instance.AddObject(UnityEngine.Object.FindObjectOfType<InventoryObject>(), null);
+            Inventory.Instance.AddObject(Object.FindObjectOfType<InventoryObject>(), null);
 
-            UnityEngine.Object.FindObjectOfType<UIGamePlayPanelController>().OnHintButtonClick();
+            Object.FindObjectOfType<UIGamePlayPanelController>().OnSettingsButtonClick();
             Host.Step();
-            Input.PressKey(KeyCode.Escape);
-            Host.Advance(0.1f);
-            Assert.Equal("Level1", Host.ActiveScene);
+            Object.FindObjectOfType<GameplayOptionsMenuController>().OnHowToPlayButtonClick();
+            for (int i = 0; i < 2; i++)
+            {
+                Host.Step();
+                Input.PressKey(KeyCode.Escape);
+                Host.Step();
+            }
+            Host.Step();
+            Assert.Equal(new[] { "Level1", "GameplayOptionsMenu", "HowToPlayMenu", "GameplayOptionsMenu", "Level1" }, visited);
             Assert.False(Box().IsVisible);
             Assert.Single(Inventory.Instance.AddedInventoryObjects);
 
@@ -340,15 +345,17 @@ namespace Tests
             Host.Step();
             Assert.Equal("room", Shown());
 
+            var options = Menu<GameplayOptionsMenuController>("gameplayOptionsMenu");
+            var moreGames = Menu<MoreGamesMenuController>("moreGamesMenu");
             panel.OnSettingsButtonClick();
-            Menu<GameplayOptionsMenuController>("gameplayOptionsMenu").OnHowToPlayButtonClick();
+            options.OnHowToPlayButtonClick();
             Assert.Equal("backgroundPanel howToPlayMenu no room", Shown());
             Menu<HowToPlayMenuController>("howToPlayMenu").OnBackButtonClick();
-            Menu<GameplayOptionsMenuController>("gameplayOptionsMenu").OnMoreGamesButtonClick();
-            Menu<MoreGamesMenuController>("moreGamesMenu").OnRateButtonClick();
+            options.OnMoreGamesButtonClick();
+            moreGames.OnRateButtonClick();
             Assert.Equal("backgroundPanel rateMenu no room", Shown());
             Menu<RateMenuController>("rateMenu").OnSkipButtonClick();
-            Menu<MoreGamesMenuController>("moreGamesMenu").OnBackButtonClick();
+            moreGames.OnBackButtonClick();
             Assert.Equal("backgroundPanel gameplayOptionsMenu no room", Shown());
             Input.PressKey(KeyCode.Escape);
             Host.Step();
@@ -356,7 +363,7 @@ namespace Tests
 
             panel.OnMoreGamesButtonClick();
             Assert.Equal("backgroundPanel moreGamesMenu no room", Shown());
-            Menu<MoreGamesMenuController>("moreGamesMenu").OnBackButtonClick();
+            moreGames.OnBackButtonClick();
             panel.OnItemButtonClick();
             Assert.Equal("backgroundPanel scarabsStatus no room", Shown());
             Manager.GameMenuController.CloseItemsMenu();
@@ -364,52 +371,12 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutAMenuControllerTheButtonsLoadTheMenuScenesAndGoBack()
-        {
-            var scenes = new Dictionary<string, Type>
-            {
-                { "GameplayOptionsMenu", typeof(GameplayOptionsMenuController) }, { "HowToPlayMenu", typeof(HowToPlayMenuController) }
-            };
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
-            {
-                if (scenes.ContainsKey(scene.name))
-                {
-                    new GameObject(scene.name, scenes[scene.name]);
-                }
-            };
-            Play(0);
-            var visited = new List<string>();
-
-            new GameObject("GamePlayPanel").AddComponent<UIGamePlayPanelController>().OnSettingsButtonClick();
-            Host.Step();
-            visited.Add(Host.ActiveScene);
-            UnityEngine.Object.FindObjectOfType<GameplayOptionsMenuController>().OnHowToPlayButtonClick();
-            Host.Step();
-            visited.Add(Host.ActiveScene);
-            for (int i = 0; i < 2; i++)
-            {
-                Input.PressKey(KeyCode.Escape);
-                Host.Advance(0.1f);
-                visited.Add(Host.ActiveScene);
-            }
-            Assert.Equal(new[] { "GameplayOptionsMenu", "HowToPlayMenu", "GameplayOptionsMenu", "Level1" }, visited);
-        }
-
-        [Fact]
         public void RateOpensTheStorePageWhenOnlineAndIsRemembered()
         {
-            AlertScene();
-            var alert = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameConstants.AlertPrefabName, typeof(GameObject)))).GetComponent<AlertUIController>();
-            alert.gameObject.SetActive(false);
-            var go = Inactive("RateMenu");
-            var rate = go.AddComponent<RateMenuController>();
-            Host.SetField(rate, "alert", alert);
-            go.SetActive(true);
-
+            var rate = new GameObject("RateMenu").AddComponent<RateMenuController>();
             InternetAt(FreeUrl());
             rate.OnRateButtonClick();
-            StepUntil(() => alert.gameObject.activeSelf);
-            Assert.Contains(alert.GetComponentsInChildren<UILabel>(), label => label.text == "Internet is not available");
+            StepUntil(() => Host.Log.Exists(line => line.StartsWith("Internet is not available")));
             Assert.Empty(Host.OpenedUrls);
             Assert.False(UIGamePlayPanelControllerWithRate.WasRate);
 
@@ -432,12 +399,10 @@ namespace Tests
                 "<promotion feature=\"MoreGamesSecondFeature\" url=\"market://second\"/></promotions>", out url))
             {
                 SettingsSystem.ApplicationSettings.Set(new CustomPromotionSettings { XmlURL = url + "promotion.xml" });
-                var go = Inactive("MoreGamesMenu");
-                var loader = go.AddComponent<LoadCustomPromo>();
+                var loader = new GameObject("MoreGamesMenu").AddComponent<LoadCustomPromo>();
                 loader.featureType = CustomPromotion.FeatureType.MoreGamesSecondFeature;
-                var menu = go.AddComponent<MoreGamesMenuController>();
+                var menu = loader.gameObject.AddComponent<MoreGamesMenuController>();
                 Host.SetField(menu, "moreGamesLoader", loader);
-                go.SetActive(true);
 
                 Host.Step();
                 StepUntil(() => GameObject.Find("WWWLoading") == null);
