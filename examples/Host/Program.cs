@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using JalleTra;
@@ -67,10 +68,18 @@ namespace Example
                         }
                         break;
                     case "key":
-                        Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument, true));
+                        KeyCode key;
+                        if (Enum.TryParse(argument, true, out key))
+                        {
+                            Input.PressKey(key);
+                        }
                         break;
                     case "wait":
-                        Host.Advance(float.Parse(argument));
+                        float seconds;
+                        if (float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        {
+                            Host.Advance(seconds);
+                        }
                         break;
                     case "pause":
                     case "resume":
@@ -112,14 +121,19 @@ namespace Example
         {
             return ((Collider[])Resources.FindObjectsOfTypeAll(typeof(Collider)))
                 .Where(c => c.enabled && c.gameObject.activeInHierarchy && c.GetComponent<UIWidget>().enabled && c.GetComponent<UICellItemController>() == null)
-                .Select(c => c.GetComponent<InventoryObject>() != null && c.GetComponent<InventoryObject>().IsSelected ? c.name + " (selected)" : c.name).ToArray();
+                .Select(c =>
+                {
+                    var item = c.GetComponent<InventoryObject>();
+                    return item != null && item.IsSelected ? c.name + " (selected)" : c.name;
+                }).ToArray();
         }
 
         // ------------------------------------------------------------ the level's scene
 
         /// <summary>
         /// Level1: the hall's door opens with the key; the study's panel is won by switching off its
-        /// red and blue switches, which shows the drawer that holds the key.
+        /// red and blue switches, which shows the drawer that holds the key. The scene is built under
+        /// an inactive root, as a scene load gives its scripts their fields before Awake.
         /// </summary>
         private static void BuildLevel()
         {
