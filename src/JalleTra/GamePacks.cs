@@ -16,6 +16,11 @@ namespace JalleTra
     {
         public bool IsPackOpen;
 
+        /// <summary>
+        /// Where DownloadPackComponent downloads the pack's content from.
+        /// </summary>
+        public string DownloadLink;
+
         public int GetLevelsCount()
         {
             throw new NotImplementedException("issue 5");
