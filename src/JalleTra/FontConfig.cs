@@ -21,9 +21,14 @@ namespace JalleTra
     [Serializable]
     public class FontConfig
     {
+        /// <summary>
+        /// The button configs of the game's language.
+        /// </summary>
+        public Language Language;
+
         public Language GetLanguageConfig()
         {
-            throw new NotImplementedException("issue 9");
+            return this.Language;
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using System.Collections;
 
 namespace NotificationScripts
 {
@@ -7,24 +7,33 @@ namespace NotificationScripts
     /// </summary>
     public class ObjectNotificationManager : INotificationManager
     {
+        /// <summary>
+        /// The delegates registered under each notification name, combined into one.
+        /// </summary>
+        readonly Hashtable _observers = new Hashtable();
+
         public void AddObserver(NotificationDelegate p_notificationDelegate, string p_notificationName)
         {
-            throw new NotImplementedException("issue 9");
+            _observers[p_notificationName] = (NotificationDelegate)_observers[p_notificationName] + p_notificationDelegate;
         }
 
         public void RemoveObserver(NotificationDelegate p_notificationDelegate, string p_notificationName)
         {
-            throw new NotImplementedException("issue 9");
+            _observers[p_notificationName] = (NotificationDelegate)_observers[p_notificationName] - p_notificationDelegate;
         }
 
         public void PostNotification(string p_notificationName, Notification p_notification)
         {
-            throw new NotImplementedException("issue 9");
+            NotificationDelegate observers = (NotificationDelegate)_observers[p_notificationName];
+            if (observers != null)
+            {
+                observers(p_notification);
+            }
         }
 
         public void PostNotification(string p_notificationName)
         {
-            throw new NotImplementedException("issue 9");
+            PostNotification(p_notificationName, Notification.Empty);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace JalleTra.ComponentBase
 {
@@ -8,24 +9,36 @@ namespace JalleTra.ComponentBase
     [Serializable]
     public class ButtonConfig
     {
+        [XmlAttribute("fontsize")]
+        public int fontSize;
+
+        [XmlAttribute("backgroundwidth")]
+        public int backgroundWidth;
+
+        [XmlAttribute("backgroundheight")]
+        public int backgroundHeight;
+
+        [XmlAttribute("shiftdistance")]
+        public int shiftDistance;
+
         public int GetFontSize()
         {
-            throw new NotImplementedException("issue 9");
+            return this.fontSize;
         }
 
         public int GetBackgroundWidth()
         {
-            throw new NotImplementedException("issue 9");
+            return this.backgroundWidth;
         }
 
         public int GetBackgroundHeight()
         {
-            throw new NotImplementedException("issue 9");
+            return this.backgroundHeight;
         }
 
         public int GetShiftDistance()
         {
-            throw new NotImplementedException("issue 9");
+            return this.shiftDistance;
         }
     }
 }
