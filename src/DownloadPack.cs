@@ -7,7 +7,7 @@ using JalleTra.UILogic;
 /// Download pack.
 /// Public interface for download!
 /// </summary>
-class DownloadPack
+public class DownloadPack
 {
     /// <summary>
     /// Each call instantiates a fresh Prefabs/DownloadPack from Resources and hands the work to its
