@@ -8,9 +8,15 @@ namespace JalleTra.UILogic
     /// </summary>
     public class AllInPackageUIController : MonoBehaviour
     {
+        /// <summary>
+        /// Shown while the package is locked.
+        /// </summary>
+        [SerializeField]
+        private UISprite lockSprite;
+
         public void SetAllInPackageState(UIPackageInState state)
         {
-            throw new NotImplementedException("issue 7");
+            lockSprite.enabled = state == UIPackageInState.packageIn_Lock;
         }
     }
 }

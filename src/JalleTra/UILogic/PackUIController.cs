@@ -10,14 +10,23 @@ namespace JalleTra.UILogic
     {
         public PurchaseIDType purchaseType;
 
+        /// <summary>
+        /// Shown while the pack is locked.
+        /// </summary>
+        [SerializeField]
+        private UISprite lockSprite;
+
+        private UIPackState packState = UIPackState.pack_Lock;
+
         public void SetPackState(UIPackState state)
         {
-            throw new NotImplementedException("issue 7");
+            packState = state;
+            lockSprite.enabled = packState == UIPackState.pack_Lock;
         }
 
         public UIPackState GetPackState()
         {
-            throw new NotImplementedException("issue 7");
+            return packState;
         }
     }
 }
