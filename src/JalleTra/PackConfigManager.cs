@@ -94,6 +94,7 @@ namespace JalleTra
 		public void OnRestoreCompleted()
 		{
 			Debug.Log (":: PackConfigManager :: OnRestoreCompleted :: Restore complete");
+			appSettings = (AppSettings) SettingsSystem.ApplicationSettings.Get( typeof(AppSettings) );
 			appSettings.isRestored = true;
 			SettingsSystem.ApplicationSettings.Set( appSettings );
 		}
