@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using JalleTra;
 using JalleTra.UILogic;
 using UnityEngine;
@@ -246,6 +247,115 @@ namespace Tests
             Host.Step();
             Assert.Equal("SelectLevelMenu", Host.ActiveScene);
             Assert.Equal(1, Packs.ActualPackIndex);
+        }
+        private static int SavedCount
+        {
+            get { return ((UserData)SettingsSystem.UserSettings.Get(typeof(UserData))).CollectedItems; }
+        }
+
+        /// <summary>A special item of a level and the action that collects it.</summary>
+        private static AddItemAndRemoveObject Item(string name)
+        {
+            var item = new GameObject(name).AddComponent<GameplayObject>();
+            item.gameObject.AddComponent<UISprite>();
+            item.transform.localPosition = new Vector3(10f, 20f, 0f);
+            var holder = new GameObject(name + "Action");
+            holder.SetActive(false);
+            var collect = holder.AddComponent<AddItemAndRemoveObject>();
+            collect.ActionObject = item;
+            holder.SetActive(true);
+            return collect;
+        }
+
+        [Fact]
+        public void CollectingAnItemRecordsItOnceFliesItsSignAndCountsIt()
+        {
+            Host.LoadSceneNow("Level1");
+            Host.RegisterPrefab(GameConstants.ItemSignPrefabPath, sign => sign.AddComponent<UISprite>());
+            var panel = new GameObject("Panel");
+            new GameObject("Inventory") { tag = "Inventory" }.transform.parent = panel.transform;
+            new GameObject("ItemsButton") { tag = "CollectedItemsButton" }.transform.localPosition = new Vector3(300f, 200f, 0f);
+            var caption = new GameObject("ItemsCount").AddComponent<UILabel>();
+            caption.gameObject.AddComponent<UIItemsCountCaptionController>();
+            var bar = new GameObject("CollectedItems");
+            bar.SetActive(false);
+            var slots = new List<CollectedItem>();
+            for (int i = 0; i < 5; i++)
+            {
+                slots.Add(new GameObject("Slot").AddComponent<CollectedItem>());
+            }
+            Host.SetField(bar.AddComponent<CollectedItemsUI>(), "items", slots);
+            bar.SetActive(true);
+            var collect = Item("Key");
+            Host.Step();
+            Assert.Equal("0", caption.text);
+            Assert.Equal(0f, slots[0].GetComponent<UISprite>().alpha);
+
+            var key = collect.ActionObject;
+            int id = key.ID.ID;
+            Assert.True(collect.Invoke());
+            Assert.True(((ItemSettings)SettingsSystem.UserSettings.Get(typeof(ItemSettings))).Contains(id));
+            Assert.Equal(1, SavedCount);
+            var sign = GameObject.Find("ItemSign(Clone)");
+            Assert.Same(panel.transform, sign.transform.parent);
+            Host.Step();
+            Assert.True(key == null);
+            Assert.Equal("0", caption.text);
+
+            Host.Advance(1.1f);
+            Assert.True(sign == null);
+            Assert.Equal(1, GameManager.Instance.CollectedItemsCount);
+            Assert.Equal("1", caption.text);
+            Assert.Equal(1f, slots[0].GetComponent<UISprite>().alpha);
+            Assert.Equal(0f, slots[1].GetComponent<UISprite>().alpha);
+
+            // Back in the level, the collected item is gone at once and counts no more.
+            Host.LoadSceneNow("Level1");
+            collect = Item("Key");
+            key = collect.ActionObject;
+            Host.Step();
+            Assert.True(key == null);
+            Assert.Equal(1, SavedCount);
+        }
+
+        [Fact]
+        public void EveryItemIsRemovedOnceAllAreCounted()
+        {
+            var collect = Item("Ring");
+            Host.Step();
+            Assert.False(collect.ActionObject == null);
+            GameManager.Instance.CollectedItemsCount = GameManager.Instance.MaxItemsCount;
+            Host.LoadSceneNow("Level1");
+            collect = Item("Ring");
+            Host.Step();
+            Assert.True(collect.ActionObject == null);
+        }
+
+        [Fact]
+        public void ItemsStatusOpensTheCollectedSlots()
+        {
+            GameManager.Instance.CollectedItemsCount = 2;
+            var screen = new GameObject("ItemCollectionStatus");
+            screen.SetActive(false);
+            var slots = new ItemController[5];
+            for (int i = 0; i < slots.Length; i++)
+            {
+                slots[i] = new GameObject("Slot").AddComponent<ItemController>();
+                Host.SetField(slots[i], "ownItemSprite", Ui<UISprite>("Token"));
+                Host.SetField(slots[i], "signItemSprite", Ui<UISprite>("Sign"));
+            }
+            Host.SetField(screen.AddComponent<ItemsOpeningUIController>(), "itemsMas", slots);
+            var caption = screen.AddComponent<UILabel>();
+            screen.AddComponent<ItemsMenuCaptionController>();
+            screen.SetActive(true);
+            Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(slots, s => s.GetSignItemSprite().enabled));
+            Assert.Equal("Buy to unlock", caption.text);
+
+            GameManager.Instance.CollectedItemsCount = GameManager.Instance.MaxItemsCount;
+            screen.SetActive(false);
+            screen.SetActive(true);
+            Assert.True(System.Array.TrueForAll(slots, s => s.GetSignItemSprite().enabled));
+            Assert.Equal("All items collected!", caption.text);
         }
     }
 }
