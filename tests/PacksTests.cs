@@ -96,10 +96,10 @@ namespace Tests
             Packs.CompleteLevel();
             Assert.Equal(LevelState.Level_Complete, State(0));
             Assert.Equal(LevelState.Level_Open, State(1));
-            Assert.Equal(0, ((UserData)SettingsSystem.UserSettings.Get(typeof(UserData))).SavedLevelIndex);
 
             // The last level of pack 0 opens pack 1 only once it is bought.
             Play(7);
+            Assert.Equal(7, ((UserData)SettingsSystem.UserSettings.Get(typeof(UserData))).SavedLevelIndex);
             Packs.CompleteLevel();
             Assert.Equal(LevelState.Level_Complete, State(7));
             Assert.Equal(LevelState.Level_UnKnown, State(8));
