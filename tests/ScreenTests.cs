@@ -10,6 +10,7 @@ using JalleTra;
 using JalleTra.UILogic;
 using NotificationScripts;
 using UnityEngine;
+using Utilities.GOID;
 using Xunit;
 
 namespace Tests
@@ -307,6 +308,18 @@ namespace Tests
             Assert.False(GameObjectExt.IsPrefab(sceneObject.GetComponent<BoxCollider>()));
             Assert.Equal(1, sceneObject.transform.GetSiblingIndex());
             Assert.Null(GameObject.Find("New Game Object"));
+        }
+
+        [Fact]
+        public void GOIDComponentNamesAndNumbersItsObject()
+        {
+            var go = new GameObject("Door", typeof(GameplayObject), typeof(GOIDComponent));
+            var id = go.GetComponent<GOIDComponent>().ID;
+            Assert.Equal("[Gameplay] Door", id.Name);
+            Assert.Equal(UniqueGOIDManager.Instance.GetObjectID(go), id.ID);
+            Assert.Same(id, go.GetComponent<GOIDComponent>().ID);
+            var plain = new GameObject("Plain", typeof(GOIDComponent)).GetComponent<GOIDComponent>();
+            Assert.Throws<NotImplementedException>(() => plain.ID);
         }
     }
 }
