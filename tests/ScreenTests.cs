@@ -130,6 +130,7 @@ namespace Tests
                 DownloadPack.LoadSceneAtPackFromGame(Pack(server, "missing"), "Level2", () => done++, alert);
                 StepUntil(() => UnityEngine.Object.FindObjectOfType<DownloadPackComponent>() == null);
                 Assert.Equal(1, done);
+                Assert.Equal(Localization.Get("download_pack_error"), alert.GetComponentsInChildren<UILabel>(true)[0].text);
                 Assert.True(UICamera.Click(alert.gameObject));
                 Host.Step();
                 Assert.Equal("BonusMenu", Host.ActiveScene);

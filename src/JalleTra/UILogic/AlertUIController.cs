@@ -66,10 +66,11 @@ namespace JalleTra.UILogic
 	                BlackoutController.SetEnableBlackout(true, this.gameObject);
 	                break;
 	            case UIMiniMenuState.state_InternetError:
+	            case UIMiniMenuState.state_DownloadPackError:
 	                titleBackground.spriteName = "alert_error";
 	                this.titleBackground.enabled = true;
 	                resultCaption.enabled = true;
-	                resultCaption.text = Localization.Get("internet_is_not_available");
+	                resultCaption.text = Localization.Get(menuState == UIMiniMenuState.state_InternetError ? "internet_is_not_available" : "download_pack_error");
 
 	                this.text.text = string.Empty;
 					gameObject.SetActive(true);
