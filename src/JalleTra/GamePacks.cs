@@ -29,6 +29,12 @@ namespace JalleTra
         [XmlElement("Level")]
         public List<GameLevel> Levels = new List<GameLevel>();
 
+        /// <summary>
+        /// Where DownloadPackComponent downloads the pack's content from.
+        /// </summary>
+        [XmlAttribute("downloadlink")]
+        public string DownloadLink;
+
         public int GetLevelsCount()
         {
             return Levels.Count;
