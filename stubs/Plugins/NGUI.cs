@@ -131,13 +131,15 @@ public class UICamera : MonoBehaviour
     public static bool IsInverseTouchActive;
 
     /// <summary>
-    /// A touch on the object: like NGUI it reaches only an active object whose collider is on,
-    /// and sends OnClick to its scripts. Returns whether the click was delivered.
+    /// A touch on the object: like NGUI it reaches only an active object whose collider is on and
+    /// whose widget, if it has one, is shown; it sends OnClick to its scripts. Returns whether the
+    /// click was delivered.
     /// </summary>
     public static bool Click(GameObject touched)
     {
         var collider = touched == null ? null : touched.GetComponent<Collider>();
-        if (collider == null || !collider.enabled || !touched.activeInHierarchy)
+        var widget = touched == null ? null : touched.GetComponent<UIWidget>();
+        if (collider == null || !collider.enabled || !touched.activeInHierarchy || (widget != null && !widget.enabled))
         {
             return false;
         }
