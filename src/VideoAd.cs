@@ -22,23 +22,19 @@ internal class VideoAd : MonoBehaviour {
     bool isMusicOn;
 
     /// <summary>
-    /// AddComponent runs Awake and OnEnable at once, so the interstitial is requested before
-    /// PrivatePlayAd stores the callback.
+    /// The object is built inactive, so PrivatePlayAd stores the callback before Awake and
+    /// OnEnable run and OnEnable requests the interstitial.
     /// </summary>
     public static void ShowAd(System.Action callback) {
         GameObject go = new GameObject("VideoAD");
+        go.SetActive(false);
         VideoAd ad = (VideoAd) go.AddComponent(typeof(VideoAd));
         ad.PrivatePlayAd(callback);
+        go.SetActive(true);
     }
 
     void PrivatePlayAd(System.Action callback) {
         _callback = callback;
-
-        if (!manager.bIsAdsEnabled) {
-            // Go to next level. Without video add
-            ReturnToLastMenu();
-            return;
-        }
     }
 
     void Awake() {
