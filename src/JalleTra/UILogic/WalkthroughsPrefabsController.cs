@@ -101,13 +101,15 @@ namespace JalleTra.UILogic
                 // The secret room's walkthrough stays hidden until every item is collected.
                 walkthroughUIController.SetItemState(GameManager.Instance.IsItemCollected ? UIScrollItemState.item_Open : UIScrollItemState.item_Hidden);
                 walkthroughUIController.SetBackgroundImage("SecretRoom", true);
-                walkthroughUIController.SetItemCaption(Localization.Get("secret_room"));
+                walkthroughUIController.SetItemCaption(Localization.Get("secretRoom"));
                 return;
             }
 
             GameLevel level = levels[levelIndex];
             switch (level.CurrentLevelState)
             {
+            // A level of a pack not bought yet shows locked, as the bonus menu sells it.
+            case LevelState.Level_UnKnown:
             case LevelState.Level_Lock: walkthroughUIController.SetItemState(UIScrollItemState.item_Lock); break;
             case LevelState.Level_Close: walkthroughUIController.SetItemState(UIScrollItemState.item_Close); break;
             case LevelState.Level_Open: walkthroughUIController.SetItemState(UIScrollItemState.item_Open); break;
