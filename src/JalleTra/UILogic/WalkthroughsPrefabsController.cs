@@ -30,7 +30,7 @@ namespace JalleTra.UILogic
         private int startPrefabsIndex;
 
         /// <summary>
-        /// Was we make init action. If not - we make it. if yes - we wont init again
+        /// Set once the cards are loaded, so Start runs only once.
         /// </summary>
         private bool wasInit;
 
