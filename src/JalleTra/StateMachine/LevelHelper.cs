@@ -82,7 +82,6 @@ namespace JalleTra.StateMachine
             {
                 LoadMinigamesData();
                 LoadGameplayObjectData();
-                LoadInventoryObjectsData();
                 LoadInventoryData();
             }
         }
