@@ -1,5 +1,5 @@
 // Plain stand-in for the ELVEVIO YouTube video player plug-in: no video is shown; a video asked
-// for is recorded and reported stopped at once.
+// for is logged and reported stopped at once.
 using Boomlagoon.JSON;
 
 namespace ELVEVIO
@@ -10,8 +10,6 @@ namespace ELVEVIO
 
         public static string Key { get; private set; }
 
-        public static string LastVideo { get; private set; }
-
         public static void Init(string key)
         {
             Key = key;
@@ -19,7 +17,6 @@ namespace ELVEVIO
 
         public static void PlayVideo(string videoId, bool showControls, bool closeOnEnd)
         {
-            LastVideo = videoId;
             UnityEngine.Debug.Log("YouTube video " + videoId);
             if (VideoPlaybackEvent != null)
             {

@@ -154,11 +154,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return _enabled && gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour

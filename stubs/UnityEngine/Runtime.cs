@@ -192,17 +192,6 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        internal float until;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     /// <summary>
     /// Downloads a URL in the background (http, https or file); a coroutine that yields it waits
     /// until the download ends.
