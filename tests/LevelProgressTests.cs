@@ -2,7 +2,9 @@ using JalleTra;
 using JalleTra.Math;
 using JalleTra.Minigame;
 using JalleTra.Minigame.WinRules.PositionRule;
+using JalleTra.UILogic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -12,6 +14,7 @@ namespace Tests
         private GameplayObject box, ball, tile;
         private Minigame game;
         private InventoryObject key, coin;
+        private ParticleSystem smoke;
 
         /// <summary>Loads the scene "Level1" and builds the same level in it each time.</summary>
         private void LoadLevel()
@@ -35,6 +38,78 @@ namespace Tests
             Ops(coin, On(GameplayEvent.FirstClick, Act<RemoveAction>(a => a.ActionObject = coin)));
             Ops(key, On(GameplayEvent.FirstClick, Act<AddObjectToInventory>(a => a.ActionObject = key)));
             Play();
+        }
+
+        /// <summary>
+        /// Builds this level in every scene that loads, as the engine loads a level's scene: a
+        /// minigame in the root whose win gives the coin, the key that its click uses up, the root's
+        /// smoke, the inventory's bar and the game's start.
+        /// </summary>
+        private void BuildEachLoadedScene()
+        {
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                Root = new GameObject("UI Root");
+                Root.SetActive(false);
+                var hall = Room("Hall", true);
+                var rule = ScriptableObject.CreateInstance<PositionRule>();
+                coin = Item("Coin");
+                game = Game("Game", hall, rule, new MinigameOperation { MinigameEvent = MinigameEvent.WinMinigame, MinigameAction = Act<AddObjectToInventory>(a => a.ActionObject = coin) });
+                tile = Obj("Tile", game);
+                Ops(tile, On(GameplayEvent.SimpleClick, MoveBy(tile, 1)));
+                rule.PositionBlocks = new[] { new PositionBlock { gameplayObject = tile, positions = new[] { new Vector2i(1, 0) } } };
+                key = Item("Key");
+                Ops(key, On(GameplayEvent.FirstClick, Act<RemoveAction>(a => a.ActionObject = key)));
+                var particles = Node("Smoke", hall);
+                smoke = particles.AddComponent<ParticleSystem>();
+                particles.AddComponent<Renderer>();
+                Set(particles.AddComponent<ParticleController>(), "removeWhenDisable", false).hideWhenDisable = true;
+                var bar = Node("Inventory");
+                Set(bar.AddComponent<InventoryObjectsManager>(), "_inventory", bar.AddComponent<Inventory>());
+                Node("GameStart").AddComponent<GameStart>();
+                Root.SetActive(true);
+            };
+        }
+
+        /// <summary>
+        /// Issue 13: left by a pause and loaded again, the level comes back as it was left.
+        /// </summary>
+        [Fact]
+        public void ALevelStartedLeftAndLoadedAgainKeepsItsWonMinigameUsedUpItemAndRootParticles()
+        {
+            BuildEachLoadedScene();
+            GameStart.StartLevel(0);
+            Host.Step();
+            UICamera.Click(tile.gameObject);
+            UICamera.Click(key.gameObject);
+            Host.Step();
+            Host.Pause(true);
+
+            Application.LoadLevel("Level1");
+            Host.Advance(1f);
+
+            Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
+            Assert.True(game.IsWin && key == null && smoke.isPlaying);
+            Assert.Equal(new[] { coin }, Inventory.Instance.AddedInventoryObjects);
+        }
+
+        /// <summary>
+        /// Issue 13: Level9, the current level of the bought pack, was saved; Level1, the current
+        /// level of the first pack, does not get its progress.
+        /// </summary>
+        [Fact]
+        public void ProgressSavedInOneLevelIsNeverAppliedToAnother()
+        {
+            BuildEachLoadedScene();
+            PackConfigManager.Instance.UnlockPack(1);
+            GameStart.StartLevel(8);
+            Host.Step();
+            Host.Pause(true);
+
+            GameStart.StartLevel(0);
+            Host.Step();
+
+            Assert.True(tile != null && coin != null);
         }
 
         [Fact]

@@ -42,17 +42,21 @@ namespace JalleTra
         }
 
         /// <summary>
-        /// Inits every location of the level, inactive ones included, and activates the root: the
-        /// one set in the scene or else the location marked IsRoot.
+        /// Inits every location of the level but the root, inactive ones included, and activates
+        /// the root: the one set in the scene or else the location marked IsRoot. The root is not
+        /// hidden first, which would end its particles.
         /// </summary>
         protected override void Init()
         {
             foreach (Location location in Resources.FindObjectsOfTypeAll(typeof (Location)))
             {
-                location.Init();
                 if (rootLocation == null && location.IsRoot)
                 {
                     rootLocation = location;
+                }
+                if (location != rootLocation)
+                {
+                    location.Init();
                 }
             }
 

@@ -313,12 +313,18 @@ namespace JalleTra.Minigame
 
         /// <summary>
         /// The settings must be a MinigameSerialization; the cast throws otherwise. Only the win
-        /// flag is restored; started and first-start flags are not.
+        /// flag is restored; the first-start flag is not. A puzzle restored as won stops checking,
+        /// as a win does, so its restored objects do not win it again.
         /// </summary>
         public void Restore(IXmlSerialization settings)
         {
             var minigameSettings = (MinigameSerialization) settings;
             this._isWin = minigameSettings.state;
+            if (this._isWin)
+            {
+                this._isStartedMinigame = false;
+                this._winRule.EndCheck();
+            }
         }
 
         /// <summary>

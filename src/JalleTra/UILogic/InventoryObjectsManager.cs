@@ -298,9 +298,12 @@ namespace JalleTra.UILogic
             return false;
         }
 
+        /// <summary>
+        /// Before Start has built the cells no object has one, as with additions raised that early.
+        /// </summary>
         public int GetCellIndexWithCurrentObject(InventoryObject item)
         {
-            for (int i = 0; i < cellList.Count; i++)
+            for (int i = 0; cellList != null && i < cellList.Count; i++)
             {
                 if (cellList[i].GetObjectFromCell() == item)
                 {
