@@ -156,13 +156,16 @@ namespace Tests
             var keys = new[] { Obj("Key1", hall), Obj("Key2", hall) };
             var groups = Set(Node("Groups").AddComponent<GroupManager>(), "groups",
                 new List<Group> { new Group { Name = "keys", Members = keys.ToList() } });
+            keys[1].Position = new Vector2i(0, 3);
             Ops(box, On(GameplayEvent.SimpleClick, MoveBy(box, 1), true),
                 On(GameplayEvent.FirstClick, Act<HideAndDeactivateAction>(a => { a.IsGroupAction = true; a.GroupName = "keys"; a.LevelGroupManager = groups; })),
+                On(GameplayEvent.FirstClick, Act<ExchangePosition>(a => { a.ActionObject1 = keys[0]; a.ActionObject2 = keys[1]; })),
                 On(GameplayEvent.NotFirstClick, Act<ChangeGameplayObjectRotationByAction>(a => { a.ActionObject = box; a.RotationDegrees = 270; })));
             Play();
 
             UICamera.Click(box.gameObject);
             Assert.Equal(new Vector2i(1, 0), box.Position);
+            Assert.Equal(new Vector2i(0, 3), keys[0].Position);
             Assert.All(keys, key => Assert.False(key.IsVisible || key.IsActive));
             Assert.Equal(0, box.Rotation);
             Assert.False(UICamera.Click(keys[0].gameObject));

@@ -143,7 +143,7 @@ namespace Tests
             take.AddObject = key;
             take.needAnimation = false;
             take.selectWhenFinish = true;
-            var box = SceneObject("Box", On(GameplayEvent.SimpleClick, take));
+            var box = SceneObject("Box", new GameplayOperation { GameplayEvent = GameplayEvent.FirstClick, GameplayAction = take, IsOnlyOnce = true });
             take.RemoveObject = box;
 
             UICamera.Click(box.gameObject);
@@ -155,8 +155,8 @@ namespace Tests
             Action<HideMentor>().Invoke();
             Assert.False(mentorWindow.activeSelf);
 
-            // An item used up by a RemoveAction frees its place: the box goes, the key lands at
-            // once in the freed cell and is selected.
+            // An item used up by a RemoveAction frees its place: the once-only click gives the key
+            // now, the box goes, the key lands at once in the freed cell and is selected.
             var use = Action<RemoveAction>();
             use.ActionObject = held[2];
             use.Invoke();
@@ -169,6 +169,13 @@ namespace Tests
             Assert.Same(key, cells[2].GetObjectFromCell());
             Assert.Equal("cell_selected", Look(cells[2]));
             Assert.Same(key, inventory.SelectedObject);
+
+            // Only then: compaction moves it up unselected.
+            key.IsSelected = false;
+            inventory.RemoveObject(held[0]);
+            Host.Advance(0.2f);
+            Assert.Same(key, cells[1].GetObjectFromCell());
+            Assert.False(key.IsSelected);
         }
 
         [Fact]

@@ -217,6 +217,13 @@ namespace Tests
             Host.Step();
             Assert.Equal("Level2", Host.ActiveScene);
             Assert.Equal(1, Packs.ActualLevelIndex);
+
+            // A door of Level2 that names a level makes it the actual one.
+            AlertScene();
+            Door("Level1").Invoke();
+            Host.Step();
+            Assert.Equal("Level1", Host.ActiveScene);
+            Assert.Equal(0, Packs.ActualLevelIndex);
         }
 
         [Theory]

@@ -380,6 +380,10 @@ namespace Tests
             Assert.Equal(Localization.Get("loading"), Text(UnityEngine.Object.FindObjectOfType<AlertUIController>()));
             Host.Step();
             Assert.Equal("SecretRoom", Host.ActiveScene);
+
+            GameStart.StartLevel(0);
+            Host.Step();
+            Assert.False(GameManager.Instance.IsSecretRoom);
         }
 
         private static GameObject SecretRoomButton()

@@ -120,6 +120,7 @@ namespace JalleTra
         /// <summary>
         /// The inventory actions are passed this gameObject, which the item flies from; an item
         /// taken from the scene keeps the inventory order, as one taken from a minigame does.
+        /// ExchangePosition is passed this object first, its own fields overriding it.
         /// </summary>
         protected override bool InvokeGameplayAction(GameplayAction gameAction)
         {
@@ -128,6 +129,10 @@ namespace JalleTra
             {
                 Inventory.Instance.NeedSorting = false;
                 return base.InvokeGameplayAction(gameAction, new object[] {gameObject});
+            }
+            if (currentType == typeof(ExchangePosition))
+            {
+                return base.InvokeGameplayAction(gameAction, new object[] {this, null});
             }
             return base.InvokeGameplayAction(gameAction);
         }

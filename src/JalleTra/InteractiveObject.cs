@@ -155,18 +155,19 @@ namespace JalleTra
             }
             else
             {
-                isClicked = true;
-                ProcessOperations(GameplayEvent.FirstClick);
+                // The first click counts only once its operations happened: an item that a full
+                // inventory could not take is given by the next click.
+                isClicked = ProcessOperations(GameplayEvent.FirstClick);
             }
         }
 
         /// <summary>
         /// All matching operations run first, in list order; one-time operations are removed only
-        /// afterwards.
+        /// afterwards. Returns whether every action happened.
         /// </summary>
-        protected void ProcessOperations(GameplayEvent gameplayEvent)
+        protected bool ProcessOperations(GameplayEvent gameplayEvent)
         {
-            ProcessOperations(operation => operation.GameplayEvent == gameplayEvent);
+            return ProcessOperations(operation => operation.GameplayEvent == gameplayEvent);
         }
 
         /// <summary>
@@ -179,21 +180,23 @@ namespace JalleTra
                 (operation.GameplayEvent == GameplayEvent.ClickWithGameplayObject && operation.InventoryObject == selectedObject));
         }
 
-        private void ProcessOperations(Predicate<GameplayOperation> match)
+        /// <summary>
+        /// A one-time operation whose action did not happen (a full inventory) stays for the next
+        /// click.
+        /// </summary>
+        private bool ProcessOperations(Predicate<GameplayOperation> match)
         {
             var matched = operationsList.FindAll(match);
-            foreach (var operation in matched)
-            {
-                InvokeGameplayAction(operation.GameplayAction);
-            }
+            var failed = matched.FindAll(operation => !InvokeGameplayAction(operation.GameplayAction));
 
             foreach (var operation in matched)
             {
-                if (operation.IsOnlyOnce)
+                if (operation.IsOnlyOnce && !failed.Contains(operation))
                 {
                     operationsList.Remove(operation);
                 }
             }
+            return failed.Count == 0;
         }
 
         protected virtual bool InvokeGameplayAction(GameplayAction gameAction)

@@ -85,6 +85,9 @@ namespace JalleTra {
 					// menu.
 					if (gameLevel.CurrentLevelState == LevelState.Level_Complete || gameLevel.CurrentLevelState == LevelState.Level_Open)
 					{
+						// The named level becomes the actual one, as a level card makes it.
+						PackConfigManager.Instance.SetActualPackByFullIndex(levelIndex);
+						PackConfigManager.Instance.SetActualIndexByFull(levelIndex);
 						loadScreenPrefab.SetActive(true);
 						Application.LoadLevel(LevelName);
 					}

@@ -76,8 +76,15 @@ namespace JalleTra.StateMachine
             }
         }
 
+        /// <summary>
+        /// A level of the packs that starts leaves the secret room behind.
+        /// </summary>
         private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
+            if (IsActualLevelScene(scene.name))
+            {
+                GameManager.Instance.IsSecretRoom = false;
+            }
             if (IsHandledLevelScene(scene.name))
             {
                 LoadMinigamesData();
@@ -91,12 +98,16 @@ namespace JalleTra.StateMachine
         /// </summary>
         private bool IsHandledLevelScene(string sceneName)
         {
+            return IsActualLevelScene(sceneName) && CanHandleLevelDataForLevel(PackConfigManager.Instance.ActualLevelIndex);
+        }
+
+        /// <summary>
+        /// True when a level is being played and the scene is its own.
+        /// </summary>
+        private static bool IsActualLevelScene(string sceneName)
+        {
             PackConfigManager packConfig = PackConfigManager.Instance;
-            if (packConfig.ActualPackIndex < 0 || packConfig.ActualLevelIndex < 0)
-            {
-                return false;
-            }
-            return packConfig.GetActualLevel().LevelSceneName == sceneName && CanHandleLevelDataForLevel(packConfig.ActualLevelIndex);
+            return packConfig.ActualPackIndex >= 0 && packConfig.ActualLevelIndex >= 0 && packConfig.GetActualLevel().LevelSceneName == sceneName;
         }
     }
 }

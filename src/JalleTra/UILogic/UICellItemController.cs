@@ -68,6 +68,7 @@ namespace JalleTra.UILogic
                 SetCellState(CellVisualState.cell_full);
                 if (item.selectWhenFinish)
                 {
+                    item.selectWhenFinish = false;
                     item.IsSelected = true;
                     SetCellState(CellVisualState.cell_selected);
                 }
@@ -82,8 +83,10 @@ namespace JalleTra.UILogic
         private void UnlockCell()
         {
             SetCellState(CellVisualState.cell_full);
+            // The item is selected once, when it lands after being picked up, not after a later move.
             if (inventoryObjectInCell.selectWhenFinish)
             {
+                inventoryObjectInCell.selectWhenFinish = false;
                 inventoryObjectInCell.IsSelected = true;
                 SetCellState(CellVisualState.cell_selected);
             }
