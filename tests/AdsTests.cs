@@ -135,6 +135,7 @@ namespace Tests
             Host.Step();
 
             Assert.True(banner.enabled);
+            Assert.Contains("MoPub banner banner-ad-unit shown at BottomCenter", Host.Log);
             Assert.Equal(98, banner.topAnchor.absolute);
             Assert.Equal(0.9f, scaled.transform.localScale.x, 3);
             Assert.Equal(50f, scaled.transform.localPosition.y, 3);
@@ -142,6 +143,7 @@ namespace Tests
 
             Manager.bIsAdsEnabled = false;
             Assert.False(banner.enabled);
+            Assert.Contains("MoPub banner banner-ad-unit removed", Host.Log);
             Assert.Equal(-1, banner.topAnchor.absolute);
             Assert.Equal(1f, scaled.transform.localScale.x, 3);
             Assert.Equal(0f, scaled.transform.localPosition.y, 3);
@@ -177,7 +179,7 @@ namespace Tests
             StepUntil(() => Host.ActiveScene == "WatchVideoMenu");
 
             Assert.Contains("AdColony video shown", Host.Log);
-            Assert.DoesNotContain(Host.Log, line => line.StartsWith("MoPub"));
+            Assert.DoesNotContain(Host.Log, line => line.StartsWith("MoPub interstitial"));
             Assert.Equal(new[] { Prefix + "walkthrough-level-1" }, Host.OpenedUrls);
             Assert.True(Manager.AudioManager.MuteMusic);
             Host.Focus(false);

@@ -222,7 +222,7 @@ namespace Tests
                 Act<HideParticle>(x => { x.ActionObject = a; x.HideImmediatly = true; }),
                 Act<HideAndDeactivateAllGameplayObjectsInMinigameAction>(x => x.Minigame = game),
                 Act<ChangeGameplayObjectRotationToAction>(x => { x.ActionObject = b; x.RotationDegrees = -90; }),
-                Act<PlaySoundAction>(x => x.audioName = "Door"),
+                Act<PlaySoundAction>(x => x.audioName = "Tap the screen"),
             }.Select(action => On(LocationEvent.EnterLocation, action)).ToList());
             hall.SelectedObject = b;
             Play();
@@ -231,7 +231,7 @@ namespace Tests
             Assert.Equal(Color.red, a.GetComponent<UIWidget>().color);
             Assert.False(smoke.isPlaying || smoke.enableEmission || piece.IsActive || piece.IsVisible);
             Assert.Equal(270, b.Rotation);
-            Assert.Contains("Sound: Door", Host.TakeLog());
+            Assert.Contains("Sound: Tap the screen", Host.TakeLog());
         }
 
         [Fact]

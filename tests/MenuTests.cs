@@ -187,7 +187,9 @@ namespace Tests
             var labels = new[] { Label<OptionsMenuMusicLabelController>(options), Label<OptionsMenuSoundLabelController>(options) };
             Host.Step();
             Assert.Equal("Music: on Sound: on", labels[0].text + " " + labels[1].text);
+            Assert.Contains("Sound: Music plays looping", Host.TakeLog());
             options.OnMuteMusicButtonClick();
+            Assert.Equal(new[] { "Sound: Tap the screen", "Sound: Music muted" }, Host.TakeLog());
             options.OnMuteSFXButtonClick();
             Assert.True(Manager.AudioManager.MuteMusic && Manager.AudioManager.MuteSFX);
             Assert.Equal("Music: off Sound: off", labels[0].text + " " + labels[1].text);
@@ -197,6 +199,7 @@ namespace Tests
             Host.Step();
             Assert.Equal("Music: off Sound: off", labels[0].text + " " + labels[1].text);
             gameplay.OnMusicButtonClick();
+            Assert.Contains("Sound: Music unmuted", Host.Log);
             gameplay.OnSoundButtonClick();
             Assert.False(Manager.AudioManager.MuteMusic || Manager.AudioManager.MuteSFX);
             Assert.Equal("Music: on Sound: on", labels[0].text + " " + labels[1].text);
@@ -211,6 +214,7 @@ namespace Tests
 
             Assert.True(door.Invoke());
 
+            Assert.Contains("MoPub interstitial shown", Host.Log);
             Assert.Equal(LevelState.Level_Complete, Packs.GetFullLevelList()[0].CurrentLevelState);
             Assert.Equal(LevelState.Level_Open, Packs.GetFullLevelList()[1].CurrentLevelState);
             Assert.Contains(Alert().GetComponentsInChildren<UILabel>(), label => label.text == "Loading...");

@@ -4,11 +4,27 @@ using UnityEngine;
 namespace JalleTra
 {
     /// <summary>
-    /// Plays the game's sounds by name unless sound is muted; the music and sound switches are
-    /// kept across runs in the user's UserPrefs.
+    /// Plays the game's music and its sounds by name unless they are muted; the music and sound
+    /// switches are kept across runs in the user's UserPrefs.
     /// </summary>
     public class AudioManager : MonoBehaviour
     {
+        private AudioSource music;
+        private AudioSource sounds;
+
+        /// <summary>
+        /// The music loops from the start, muted while MuteMusic is set.
+        /// </summary>
+        private void Awake()
+        {
+            music = gameObject.AddComponent<AudioSource>();
+            music.mute = MuteMusic;
+            music.loop = true;
+            music.clip = Resources.Load<AudioClip>("Sounds/Music");
+            music.Play();
+            sounds = gameObject.AddComponent<AudioSource>();
+        }
+
         public bool MuteMusic
         {
             get { return Prefs.MuteMusic; }
@@ -17,6 +33,7 @@ namespace JalleTra
                 UserPrefs prefs = Prefs;
                 prefs.MuteMusic = value;
                 SettingsSystem.UserSettings.Set(prefs);
+                music.mute = value;
             }
         }
 
@@ -32,13 +49,14 @@ namespace JalleTra
         }
 
         /// <summary>
-        /// The engine has no sound device here, so a played sound goes to its log.
+        /// Plays the clip of that name in the Sounds resources; a name without one plays nothing.
         /// </summary>
         public void PlaySound(string soundName)
         {
-            if (!MuteSFX)
+            AudioClip clip = Resources.Load<AudioClip>("Sounds/" + soundName);
+            if (!MuteSFX && clip != null)
             {
-                Debug.Log("Sound: " + soundName);
+                sounds.PlayOneShot(clip);
             }
         }
 

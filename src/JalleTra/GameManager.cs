@@ -69,8 +69,25 @@ namespace JalleTra
 
             AdsSettings adsSettings = (AdsSettings)SettingsSystem.ApplicationSettings.Get(typeof(AdsSettings));
             MoPubController.Init(adsSettings.MoPubAdKey, adsSettings.MoPubIntersticialKey);
+            OnAdChanged += UpdateBanner;
+            UpdateBanner();
             videoAdHelper = new VideoAdHelper();
             videoAdHelper.InitVideoAd();
+        }
+
+        /// <summary>
+        /// While ads are on, MoPub's banner fills the slot that AdPanelController keeps at the bottom.
+        /// </summary>
+        private void UpdateBanner()
+        {
+            if (bIsAdsEnabled)
+            {
+                MoPubController.CreateBanner(MoPubAdPosition.BottomCenter);
+            }
+            else
+            {
+                MoPubController.DestroyBanner();
+            }
         }
 
         /// <summary>

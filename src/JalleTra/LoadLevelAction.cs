@@ -67,7 +67,8 @@ namespace JalleTra {
 			}
 			else if (LevelName.Equals("[Next Level]"))
 			{
-				GameManager.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreenPrefab);
+				// The interstitial shows between the levels (with ads on); the next one follows it.
+				VideoAd.ShowAd(() => GameManager.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreenPrefab));
 			}
 			else
 			{

@@ -1,5 +1,6 @@
 // Plain stand-ins for the ad services MoPub and AdColony. No ad network is reached: an ad that is
-// asked for is over at once, and each service answers through its events as the game expects.
+// asked for is over at once, and each service answers through its events as the game expects; the
+// banner shown or removed goes to the engine's log.
 using System;
 
 public static class MoPubController
@@ -16,6 +17,25 @@ public static class MoPubController
     {
         AdUnitId = adUnitId;
         InterstitialAdUnitId = interstitialAdUnitId;
+    }
+
+    private static bool bannerShown;
+
+    /// <summary>Shows the banner of the banner key at the position: here a line in the engine's log.</summary>
+    public static void CreateBanner(MoPubAdPosition position)
+    {
+        bannerShown = true;
+        UnityEngine.Debug.Log("MoPub banner " + AdUnitId + " shown at " + position);
+    }
+
+    /// <summary>Removes the banner, if one is shown.</summary>
+    public static void DestroyBanner()
+    {
+        if (bannerShown)
+        {
+            bannerShown = false;
+            UnityEngine.Debug.Log("MoPub banner " + AdUnitId + " removed");
+        }
     }
 
     /// <summary>Without a key the interstitial fails; with one it is shown and dismissed.</summary>

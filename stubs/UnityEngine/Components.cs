@@ -1,6 +1,6 @@
 // Plain stand-in for the Unity engine's built-in components: Camera, colliders with a ray test,
-// Renderer, ParticleSystem and Animation. Nothing is drawn or simulated beyond the state the game
-// reads back.
+// Renderer, ParticleSystem, Animation and AudioSource. Nothing is drawn, simulated or heard beyond
+// the state the game reads back and the log of what is played.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,6 +120,51 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return states.ToArray().GetEnumerator();
+        }
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    /// <summary>
+    /// Plays clips; there is no sound device here, so what it plays and mutes goes to the engine's
+    /// log.
+    /// </summary>
+    public class AudioSource : Behaviour
+    {
+        private bool _mute;
+
+        public AudioClip clip;
+        public bool loop;
+
+        public bool mute
+        {
+            get { return _mute; }
+            set
+            {
+                if (_mute != value && clip != null)
+                {
+                    Debug.Log("Sound: " + clip.name + (value ? " muted" : " unmuted"));
+                }
+                _mute = value;
+            }
+        }
+
+        public void Play()
+        {
+            if (clip != null)
+            {
+                Debug.Log("Sound: " + clip.name + (loop ? " plays looping" : " plays") + (_mute ? ", muted" : ""));
+            }
+        }
+
+        public void PlayOneShot(AudioClip oneShot)
+        {
+            if (!_mute)
+            {
+                Debug.Log("Sound: " + oneShot.name);
+            }
         }
     }
 

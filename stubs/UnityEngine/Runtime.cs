@@ -142,8 +142,8 @@ namespace UnityEngine
         private static readonly string[] textExtensions = { ".txt", ".xml", ".bytes", ".csv", ".json" };
 
         /// <summary>
-        /// A prefab the host registered under the path, else a text file of that name under
-        /// Host.ResourcesPath (extension left out, as in Unity), else null.
+        /// A prefab the host registered under the path, else a .wav clip or a text file of that
+        /// name under Host.ResourcesPath (extension left out, as in Unity), else null.
         /// </summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -151,6 +151,10 @@ namespace UnityEngine
             if (prefab != null && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
             {
                 return prefab;
+            }
+            if (systemTypeInstance.IsAssignableFrom(typeof(AudioClip)) && File.Exists(Path.Combine(Host.ResourcesPath, path + ".wav")))
+            {
+                return new AudioClip { name = Path.GetFileName(path) };
             }
             if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
             {
