@@ -53,10 +53,13 @@ namespace JalleTra
         /// </summary>
         public void PlaySound(string soundName)
         {
-            AudioClip clip = Resources.Load<AudioClip>("Sounds/" + soundName);
-            if (!MuteSFX && clip != null)
+            if (!MuteSFX)
             {
-                sounds.PlayOneShot(clip);
+                AudioClip clip = Resources.Load<AudioClip>("Sounds/" + soundName);
+                if (clip != null)
+                {
+                    sounds.PlayOneShot(clip);
+                }
             }
         }
 
