@@ -72,12 +72,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 13: left by a pause and loaded again, the level comes back as it was left.
+        /// Issues 13 and 18: left by a pause and loaded again, the level comes back as it was left,
+        /// also when a later pack is bought.
         /// </summary>
         [Fact]
         public void ALevelStartedLeftAndLoadedAgainKeepsItsWonMinigameUsedUpItemAndRootParticles()
         {
             BuildEachLoadedScene();
+            PackConfigManager.Instance.UnlockPack(4);
             GameStart.StartLevel(0);
             Host.Step();
             UICamera.Click(tile.gameObject);
@@ -94,21 +96,25 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issue 13: Level9, the current level of the bought pack, was saved; Level1, the current
-        /// level of the first pack, does not get its progress.
+        /// Issues 13 and 18: Level1 was saved before the second pack was bought and Level9 after;
+        /// neither level gets the other's progress.
         /// </summary>
         [Fact]
         public void ProgressSavedInOneLevelIsNeverAppliedToAnother()
         {
             BuildEachLoadedScene();
+            GameStart.StartLevel(0);
+            Host.Step();
+            Host.Pause(true);
             PackConfigManager.Instance.UnlockPack(1);
+
             GameStart.StartLevel(8);
             Host.Step();
+            Assert.True(tile != null && coin != null);
             Host.Pause(true);
 
             GameStart.StartLevel(0);
             Host.Step();
-
             Assert.True(tile != null && coin != null);
         }
 

@@ -21,14 +21,11 @@ namespace JalleTra
 		}
 
 		/// <summary>
-		/// Level data is handled only for the last opened level over all packs, so one save never
-		/// serves the current level of another pack; levelIndex is in the actual pack.
+		/// Level data is handled only for the last opened level; every other index returns false.
 		/// </summary>
 		public bool CanHandleLevelDataForLevel(int levelIndex)
 		{
-			PackConfigManager packConfig = PackConfigManager.Instance;
-			int lastOpened = packConfig.GetFullLevelList().FindLastIndex(level => level.CurrentLevelState == LevelState.Level_Open);
-			if(lastOpened == packConfig.GetFullIndex(packConfig.ActualPackIndex, levelIndex))
+			if(PackConfigManager.Instance.GetLastOpenedLevelIndex() == levelIndex)
 				return true;
 			return false;
 		}

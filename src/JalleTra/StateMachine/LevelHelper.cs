@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -25,10 +26,38 @@ namespace JalleTra.StateMachine
         public void WinLevel()
         {
             PackConfigManager.Instance.CompleteLevel();
+            RemoveLevelData();
+        }
+
+        /// <summary>
+        /// Drops the saved progress and the record of the level it belongs to.
+        /// </summary>
+        private void RemoveLevelData()
+        {
             RemoveFilesOfContainingFolder("Minigames");
             RemoveFilesOfContainingFolder("GameplayObjects");
             RemoveFilesOfContainingFolder("Inventory");
             RemoveFilesOfContainingFolder("InventoryObjects");
+            if (File.Exists(SavedLevelPath))
+            {
+                File.Delete(SavedLevelPath);
+            }
+        }
+
+        /// <summary>
+        /// The file that names the scene of the level whose progress is saved.
+        /// </summary>
+        private static string SavedLevelPath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "SavedData/Level.txt"); }
+        }
+
+        /// <summary>
+        /// True when the saved progress belongs to the level of this scene.
+        /// </summary>
+        private static bool IsSavedLevel(string sceneName)
+        {
+            return File.Exists(SavedLevelPath) && File.ReadAllText(SavedLevelPath) == sceneName;
         }
 
         /// <summary>
@@ -64,15 +93,22 @@ namespace JalleTra.StateMachine
 
         /// <summary>
         /// Saves the progress of the level being played, when the player leaves it for a menu or the
-        /// application pauses. Only the last opened level keeps its progress.
+        /// application pauses. Only the last opened level of each pack keeps its progress, and
+        /// another level's saved progress goes first.
         /// </summary>
         public void SaveLevel()
         {
-            if (IsHandledLevelScene(SceneManager.GetActiveScene().name))
+            string sceneName = SceneManager.GetActiveScene().name;
+            if (IsHandledLevelScene(sceneName))
             {
+                if (!IsSavedLevel(sceneName))
+                {
+                    RemoveLevelData();
+                }
                 SaveMinigameData();
                 SaveGameplayObjectsData();
                 SaveInventoryData();
+                File.WriteAllText(SavedLevelPath, sceneName);
             }
         }
 
@@ -85,7 +121,7 @@ namespace JalleTra.StateMachine
             {
                 GameManager.Instance.IsSecretRoom = false;
             }
-            if (IsHandledLevelScene(scene.name))
+            if (IsHandledLevelScene(scene.name) && IsSavedLevel(scene.name))
             {
                 LoadMinigamesData();
                 LoadGameplayObjectData();
