@@ -270,6 +270,35 @@ namespace Tests
         }
 
         [Fact]
+        public void AReplayableMinigameWonByItsStartOperationsRunsThemAllAndStartsAgain()
+        {
+            var hall = Room("Hall", true);
+            var side = Room("Side");
+            var rule = ScriptableObject.CreateInstance<PositionRule>();
+            var won = Obj("Won", hall);
+            var after = Obj("After", hall);
+            var game = Game("Game", side, rule);
+            var tile = Obj("Tile", game);
+            Set(game, "_minigameOperations", new List<MinigameOperation> {
+                new MinigameOperation { MinigameEvent = MinigameEvent.WinMinigame, MinigameAction = MoveBy(won, 1), IsOnlyOnce = true },
+                new MinigameOperation { MinigameEvent = MinigameEvent.RunMiniGame, MinigameAction = MoveBy(tile, 6) },
+                new MinigameOperation { MinigameEvent = MinigameEvent.RunMiniGame, MinigameAction = MoveBy(after, 1) } });
+            game.canStartAfterWin = true;
+            game.workOnlyInCurrentLocation = false;
+            rule.PositionBlocks = new[] { new PositionBlock { gameplayObject = tile, positions = new[] { new Vector2i(6, 0) } } };
+            Transitions(hall, side);
+            var left = Button(Side.LeftButton);
+            var right = Button(Side.RightButton);
+            Play();
+
+            UICamera.Click(right);
+            Assert.True(game.IsWin && won.Position.x == 1 && after.Position.x == 1);
+            UICamera.Click(left);
+            UICamera.Click(right);
+            Assert.True(game.IsWin && won.Position.x == 1 && after.Position.x == 2);
+        }
+
+        [Fact]
         public void RotationRuleWaitsForTheAnimationToEnd()
         {
             var rule = ScriptableObject.CreateInstance<RotationRule>();

@@ -231,10 +231,10 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("[Next Level]", 7, "backgroundPanel lockNextLevelMenu no room")]
-        [InlineData("[Next Level]", 23, "backgroundPanel winGameMenu no room")]
-        [InlineData("[Win all Game]", 2, "backgroundPanel winGameMenu no room")]
-        [InlineData("Level9", 2, "backgroundPanel lockNextLevelMenu no room")]
+        [InlineData("[Next Level]", 7, "lockNextLevelMenu no room")]
+        [InlineData("[Next Level]", 23, "winGameMenu no room")]
+        [InlineData("[Win all Game]", 2, "winGameMenu no room")]
+        [InlineData("Level9", 2, "lockNextLevelMenu no room")]
         [InlineData("Level5", 2, "StartMenu")]
         public void AFinishedLevelLeadsToTheLockTheWinOrTheStart(string levelName, int played, string expected)
         {

@@ -91,6 +91,8 @@ namespace Tests
             Assert.True(Packs.GetPackByIndex(0).IsPackOpen);
             Assert.False(Packs.GetPackByIndex(1).IsPackOpen);
             Assert.Equal(LevelState.Level_Open, State(0));
+            Assert.Same(Packs.GetFullLevelList()[1], Packs.GetLevelByIndex(1));
+            Assert.Null(Packs.GetLevelByIndex(-1));
 
             Play(0);
             Packs.CompleteLevel();

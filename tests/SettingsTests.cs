@@ -40,6 +40,10 @@ namespace Tests
             Assert.Equal(6, app.GetCellsInInventoryCount());
             Assert.Equal(PackCount(packs) + 1, links.Links.Count);
             Assert.Throws<FileNotFoundException>(() => SettingsSystem.ApplicationSettings.Get(typeof(UserPrefs)));
+
+            links.Links.Clear();
+            SettingsSystem.ApplicationSettings.Set(links);
+            Assert.Empty(((WalkthroughLinks)SettingsSystem.ApplicationSettings.Get(typeof(WalkthroughLinks))).Links);
         }
 
         private static int PackCount(GamePacks packs)

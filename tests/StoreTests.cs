@@ -384,6 +384,11 @@ namespace Tests
             GameStart.StartLevel(0);
             Host.Step();
             Assert.False(GameManager.Instance.IsSecretRoom);
+
+            // Taken from the select-level menu after the bonus route, it leads back to the select-level menu.
+            Child<Camera>(new GameObject("UI Root"), "Camera");
+            new GameObject("SelectLevelMenu").AddComponent<SelectLevelMenuController>().OnSecretRoomButtonClick();
+            Assert.Equal("SelectLevelMenu", GameManager.Instance.lastTransition[TransitionMenuType.transition_SecretRoom]);
         }
 
         private static GameObject SecretRoomButton()

@@ -37,6 +37,7 @@ namespace JalleTra {
         {
             // The variable is reused across group members; each iteration reassigns it.
             ParticleSystem particleSystem = null;
+            bool allMembersHaveParticles = true;
             if (!IsGroupAction)
             {
                 if (ActionObject != null && !ActionObject.Equals(null))
@@ -90,14 +91,14 @@ namespace JalleTra {
                             }
                             else
                             {
-                                // The first member lacking a ParticleSystem aborts the loop, so
-                                // later members keep emitting.
-                                return false;
+                                // A member lacking a ParticleSystem reports failure once every
+                                // other member is stopped.
+                                allMembersHaveParticles = false;
                             }
                         }
                     }
             }
-            return true;
+            return allMembersHaveParticles;
         }
 	}
 	

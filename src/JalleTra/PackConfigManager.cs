@@ -220,9 +220,9 @@ namespace JalleTra
 		
 		public GameLevel GetLevelByIndex(int index)
 		{
-			if (actualLevel < 0)
+			if (index < 0)
 			{
-				Debug.Log("Actual index < 0");
+				Debug.Log("Index < 0");
 				return null;
 			}
 			

@@ -38,8 +38,7 @@ namespace JalleTra {
             }
         
             Animation anim = ActionObject.GetComponent<Animation>();
-            // anim.clip must be set, or the log line throws.
-            Debug.Log(string.Format("ACTION! PauseResumeAnimationAction: {0} : {1}", ActionObject.ID.Name, anim.clip.name));
+            Debug.Log(string.Format("ACTION! PauseResumeAnimationAction: {0} : {1}", ActionObject.ID.Name, anim.clip != null ? anim.clip.name : string.Empty));
             //pause animation
             foreach (AnimationState state in anim)
             {

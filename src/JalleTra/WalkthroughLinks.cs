@@ -16,13 +16,17 @@ namespace JalleTra
 	    }
 
 	    /// <summary>
-	    /// The root must hold child elements; an empty WalkthroughLinks element breaks the read
-	    /// loop.
+	    /// An empty WalkthroughLinks element, as an empty list is written, reads as no links.
 	    /// </summary>
 	    public void ReadXml(System.Xml.XmlReader reader)
 	    {
+			bool isEmpty = reader.IsEmptyElement;
 			reader.ReadStartElement ();
 			Links = new List<string>();
+			if (isEmpty)
+			{
+				return;
+			}
 
 			XmlSerializer ser = new XmlSerializer(typeof(string), new XmlRootAttribute("WalkthroughLink"));
 			while (reader.NodeType != XmlNodeType.EndElement) 

@@ -169,6 +169,10 @@ namespace JalleTra.Minigame
             // already checked for a win.
             this._winRule.StartCheck();
 
+            // Set before the operations, so a win raised during them clears it again and a
+            // replayable puzzle starts anew on its next activation.
+            this._isStartedMinigame = true;
+
             if (!this._isFirstStartMinigame)
             {
                 this.ProcessOperations(MinigameEvent.RunMiniGameNotFirstTime);
@@ -180,9 +184,6 @@ namespace JalleTra.Minigame
 
             this.ProcessOperations(MinigameEvent.RunMiniGame);
 
-            // Set after the operations, so a win raised during them is overwritten here and the
-            // puzzle counts as started.
-            this._isStartedMinigame = true;
             this._isFirstStartMinigame = false;
         }
 
@@ -249,15 +250,17 @@ namespace JalleTra.Minigame
 
         /// <summary>
         /// Runs, in list order, every operation bound to this event, then drops those marked
-        /// once-only. This happens only after all of them have run, so the loop indices stay valid.
+        /// once-only. The run walks a copy of the list, so operations dropped by a win raised
+        /// during it do not shift the entries still to be run.
         /// </summary>
         private void ProcessOperations(MinigameEvent minigameEvent)
         {
             MinigameOperation operation;
+            MinigameOperation[] operations = this._minigameOperations.ToArray();
 
-            for (int indexOperation = 0; indexOperation < this._minigameOperations.Count; indexOperation++)
+            for (int indexOperation = 0; indexOperation < operations.Length; indexOperation++)
             {
-                operation = this._minigameOperations[indexOperation];
+                operation = operations[indexOperation];
                 if (operation.MinigameEvent == minigameEvent)
                 {
                     // Some action types take arguments. Exact type match is used, so subclasses

@@ -104,8 +104,8 @@ namespace JalleTra.UILogic
 			// panel ends up visible.
 			NGUITools.SetActive(((UIPanel)menuDic[currentMenu]).gameObject,false);
 			NGUITools.SetActive(((UIPanel)menuDic[newPanelMenu]).gameObject,true);
-			// MakeTransition always turns the background on, so a false showStandardBackground in
-			// OpenMenu is overridden.
+			// MakeTransition always turns the background on; OpenMenu with showStandardBackground
+			// sets it after the transition.
 			if (!backgroundPanel.gameObject.activeSelf)
 			{
 				NGUITools.SetActive(backgroundPanel.gameObject, true);
@@ -123,8 +123,8 @@ namespace JalleTra.UILogic
 		public void OpenMenu(string startPanelMenu, bool showStandardBackground)
 		{
 			locationManager.currentLocation.gameObject.SetActive(false);
-			NGUITools.SetActive(backgroundPanel.gameObject,showStandardBackground);
 			MakeTransition(startPanelMenu);
+			NGUITools.SetActive(backgroundPanel.gameObject,showStandardBackground);
 		}
 		
 		/// <summary>

@@ -132,7 +132,8 @@ namespace JalleTra.UILogic
         }
 
         /// <summary>
-        /// Unsubscribes from the inventory, which may outlive this component.
+        /// Unsubscribes from the inventory and the items in its cells, which may outlive this
+        /// component.
         /// </summary>
         private void OnDestroy()
         {
@@ -140,6 +141,13 @@ namespace JalleTra.UILogic
             _inventory.RemovedObject -= RemovedObjectFromInventory;
             if (cellList != null)
             {
+                for (int i = 0; i < cellList.Count; i++)
+                {
+                    if (cellList[i].GetObjectFromCell() != null)
+                    {
+                        cellList[i].GetObjectFromCell().SelectionChanged -= SelectObjectInInventory;
+                    }
+                }
                 cellList.Clear();
             }
         }

@@ -94,6 +94,7 @@ public class SelectLevelMenuController : MonoBehaviour
 	public void OnSecretRoomButtonClick()
 	{
 		GameManager.Instance.AudioManager.PlaySound("Tap the screen");
+		GameManager.Instance.lastTransition[TransitionMenuType.transition_SecretRoom] = "SelectLevelMenu";
 		// Collected items go straight to the secret room behind a loading alert; otherwise the
 		// status screen opens.
 		if(GameManager.Instance.IsItemCollected == true)
@@ -110,7 +111,6 @@ public class SelectLevelMenuController : MonoBehaviour
 		}
 		else
 		{
-			GameManager.Instance.lastTransition[TransitionMenuType.transition_SecretRoom] = "SelectLevelMenu";
 			Application.LoadLevel("ItemCollectionStatus");
 		}
 	}

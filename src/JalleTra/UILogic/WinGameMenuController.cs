@@ -17,7 +17,7 @@ namespace JalleTra.UILogic
 
 		private void OnDestroy()
 		{
-			if(manager != null || !manager.Equals(null)){				
+			if(manager != null && !manager.Equals(null)){				
 				manager = null;
 			}
 		}
