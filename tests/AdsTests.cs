@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 8: ads on and off, watching a walkthrough, paging the walkthrough cards.
+    /// Ads on and off, watching a walkthrough, paging the walkthrough cards.
     /// </summary>
     public class AdsTests : EngineTest, IDisposable
     {

@@ -90,7 +90,7 @@ namespace Tests
             return new GameplayOperation { GameplayEvent = e, GameplayAction = action, InventoryObject = with };
         }
 
-        private static float Time(bool inInventory)
+        private static float AnimationTime(bool inInventory)
         {
             var settings = (AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings));
             return inInventory ? settings.GetAnimationInInventoryTime() : settings.GetAnimationToInventoryTime();
@@ -122,7 +122,7 @@ namespace Tests
             Assert.NotEqual(shelf.transform.position, key.transform.position);
             Assert.NotEqual(cells[0].transform.position, key.transform.position);
 
-            Host.Advance(Time(false));
+            Host.Advance(AnimationTime(false));
             Assert.Equal(cells[0].transform.position, key.transform.position);
             Assert.Equal("cell_full", Look(cells[0]));
             Assert.False(key.IsSelected);
@@ -240,7 +240,7 @@ namespace Tests
             Assert.Equal("cell_empty", Look(cells[1]));
             Host.Advance(0.15f);
             Assert.Equal(State.cell_lock, cells[1].GetCellState());
-            Host.Advance(Time(true));
+            Host.Advance(AnimationTime(true));
             Assert.Same(c, cells[1].GetObjectFromCell());
             Assert.Equal(cells[1].transform.position, c.transform.position);
             Assert.Equal("cell_full", Look(cells[1]));

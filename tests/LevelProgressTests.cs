@@ -72,7 +72,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issues 13 and 18: left by a pause and loaded again, the level comes back as it was left,
+        /// Left by a pause and loaded again, the level comes back as it was left,
         /// also when a later pack is bought.
         /// </summary>
         [Fact]
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Issues 13 and 18: Level1 was saved before the second pack was bought and Level9 after;
+        /// Level1 was saved before the second pack was bought and Level9 after;
         /// neither level gets the other's progress.
         /// </summary>
         [Fact]

@@ -17,8 +17,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Issue 6: the options menus (job 1), finishing a level (2), the in-game menus (3), rate and
-    /// more games (4).
+    /// The options menus, finishing a level, the in-game menus, rate and more games.
     /// </summary>
     public class MenuTests : EngineTest
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 5, jobs 2-4: progress through the packs, choosing a level, collecting the special items.
+    /// Progress through the packs, choosing a level, collecting the special items.
     /// </summary>
     public class PacksTests : EngineTest
     {

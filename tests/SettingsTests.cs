@@ -38,7 +38,7 @@ namespace Tests
             var packs = (GamePacks)SettingsSystem.UserSettings.Get(typeof(GamePacks));
 
             Assert.Equal(6, app.GetCellsInInventoryCount());
-            Assert.Equal(PackCount(packs) + 1, links.Links.Count);
+            Assert.Equal(LevelCount(packs) + 1, links.Links.Count);
             Assert.Throws<FileNotFoundException>(() => SettingsSystem.ApplicationSettings.Get(typeof(UserPrefs)));
 
             links.Links.Clear();
@@ -46,7 +46,7 @@ namespace Tests
             Assert.Empty(((WalkthroughLinks)SettingsSystem.ApplicationSettings.Get(typeof(WalkthroughLinks))).Links);
         }
 
-        private static int PackCount(GamePacks packs)
+        private static int LevelCount(GamePacks packs)
         {
             int count = 0;
             foreach (var pack in packs.Packs)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 10: the game's start and the example that plays a level from typed lines.</summary>
+    /// <summary>The game's start and the example that plays a level from typed lines.</summary>
     public class StartTests : EngineTest
     {
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Issue 7: buying, restoring, the alerts and the store screens.
+    /// Buying, restoring, the alerts and the store screens.
     /// </summary>
     public class StoreTests : EngineTest, IDisposable
     {
