@@ -27,11 +27,11 @@ namespace JalleTra
             {
                 this.settings.AddID(this.ActionObject.ID.ID);
                 JalleTra.SettingsSystem.UserSettings.Set(this.settings);
-                UserData ud = (JalleTra.UserData)SettingsSystem.UserSettings.Get(typeof(UserData));
+                UserData userData = (JalleTra.UserData)SettingsSystem.UserSettings.Get(typeof(UserData));
                 // The new count is the manager's current count plus one, clamped to the maximum.
                 // For example, 9 of a maximum of 10 gives 10, and 10 stays 10.
-                ud.CollectedItems = UnityEngine.Mathf.Clamp(GameManager.Instance.CollectedItemsCount + 1, 0, GameManager.Instance.MaxItemsCount);
-                JalleTra.SettingsSystem.UserSettings.Set(ud);
+                userData.CollectedItems = UnityEngine.Mathf.Clamp(GameManager.Instance.CollectedItemsCount + 1, 0, GameManager.Instance.MaxItemsCount);
+                JalleTra.SettingsSystem.UserSettings.Set(userData);
                 this.StartMoveAnimation();
                 this.RemoveObject();
             }

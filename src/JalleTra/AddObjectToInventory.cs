@@ -42,8 +42,8 @@ namespace JalleTra
 			    this.ActionObject.gameObject.AddComponent<MoveHelper>();
 			}
 
-            var invObj = (UnityEngine.GameObject)data[0];
-            Inventory.Instance.AddObject(this.ActionObject, invObj);
+            var sceneObject = (UnityEngine.GameObject)data[0];
+            Inventory.Instance.AddObject(this.ActionObject, sceneObject);
 			return true;
 		}
 	}

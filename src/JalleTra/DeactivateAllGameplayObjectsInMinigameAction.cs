@@ -29,14 +29,14 @@ namespace JalleTra {
         public override bool Invoke()
         {
             Debug.Log("ACTION! DeactivateAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
-            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            foreach (GameplayObject gameplayObject in Minigame.GetGameplayObjects())
             {
                 // The Equals(null) check also skips destroyed Unity objects still held in the
                 // list.
-                if (gameObject != null && !gameObject.Equals(null))
+                if (gameplayObject != null && !gameplayObject.Equals(null))
                 {
                     // Only clears IsActive; visibility is left unchanged.
-                    gameObject.IsActive = false;
+                    gameplayObject.IsActive = false;
                 }
             }
             return true;

@@ -28,11 +28,11 @@ namespace JalleTra {
             Debug.Log("ACTION! Deselect object in inventory");
             // Reads the current selection from the Inventory singleton; with nothing selected the
             // action does nothing.
-            InventoryObject selectedInvenctoryObject = Inventory.Instance.SelectedObject;
+            InventoryObject selectedObject = Inventory.Instance.SelectedObject;
             // Equals(null) also catches a destroyed selected object.
-            if (selectedInvenctoryObject != null && !selectedInvenctoryObject.Equals(null))
+            if (selectedObject != null && !selectedObject.Equals(null))
             {
-                selectedInvenctoryObject.IsSelected = false;
+                selectedObject.IsSelected = false;
             }
             
             return true;

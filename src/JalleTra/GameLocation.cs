@@ -54,11 +54,11 @@ namespace JalleTra
                     {
                         // ExchangePosition receives the selected object as its second argument
                         // with a null first argument.
-                        InvokeMinigameActionAction(operation.LocationAction, new object[] {null, SelectedObject});
+                        InvokeAction(operation.LocationAction, new object[] {null, SelectedObject});
                     }
                     else
                     {
-                        InvokeMinigameActionAction(operation.LocationAction);
+                        InvokeAction(operation.LocationAction);
                     }
                 }
             }

@@ -29,13 +29,13 @@ namespace JalleTra {
         public override bool Invoke()
         {
             Debug.Log("ACTION! HideAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
-            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            foreach (GameplayObject gameplayObject in Minigame.GetGameplayObjects())
             {
                 // Equals(null) also skips destroyed Unity objects in the list.
-                if (gameObject != null && !gameObject.Equals(null))
+                if (gameplayObject != null && !gameplayObject.Equals(null))
                 {
                     // Only visibility is cleared; the objects stay active.
-                    gameObject.IsVisible = false;
+                    gameplayObject.IsVisible = false;
                 }
             }
             return true;

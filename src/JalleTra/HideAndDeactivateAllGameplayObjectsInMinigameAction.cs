@@ -29,13 +29,13 @@ namespace JalleTra {
         public override bool Invoke()
         {
             Debug.Log("ACTION! HideAndDeactivateAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
-            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            foreach (GameplayObject gameplayObject in Minigame.GetGameplayObjects())
             {
-                if (gameObject != null && !gameObject.Equals(null))
+                if (gameplayObject != null && !gameplayObject.Equals(null))
                 {
                     // Sets both flags directly rather than calling HideObject or DeactivateObject.
-                    gameObject.IsVisible = false;
-                    gameObject.IsActive = false;
+                    gameplayObject.IsVisible = false;
+                    gameplayObject.IsActive = false;
                 }
             }
             return true;

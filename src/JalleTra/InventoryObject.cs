@@ -49,9 +49,9 @@ namespace JalleTra
         {
             if (AutoSizeScale)
             {
-                var parent = GetComponent<UIWidget>();
-                parent.width = 75;
-                parent.height = 75;
+                var widget = GetComponent<UIWidget>();
+                widget.width = 75;
+                widget.height = 75;
             }
         }
 
@@ -75,22 +75,22 @@ namespace JalleTra
             }
             else
             {
-                var locationEvent = GameplayEvent.SimpleClick;
+                var gameplayEvent = GameplayEvent.SimpleClick;
                 // SimpleClick runs on every click, before the first or repeat click event.
-                ProcessOperations(locationEvent);
+                ProcessOperations(gameplayEvent);
 
                 // _isClicked is saved and restored, so FirstClick fires at most once across
                 // sessions.
                 if (_isClicked)
                 {
-                    locationEvent = GameplayEvent.NotFirstClick;
+                    gameplayEvent = GameplayEvent.NotFirstClick;
                 }
                 else
                 {
                     _isClicked = true;
-                    locationEvent = GameplayEvent.FirstClick;
+                    gameplayEvent = GameplayEvent.FirstClick;
                 }
-                ProcessOperations(locationEvent);
+                ProcessOperations(gameplayEvent);
                 //Select selected object
                 if (!this.IsNull())
                 {
@@ -118,8 +118,8 @@ namespace JalleTra
 
             // One file per object, named from its ID, e.g. ID 5 gives
             // SavedData/InventoryObjects/IO5.xml.
-            var pattern = Path.Combine(Application.persistentDataPath, "SavedData/InventoryObjects/" + "IO" + ID.ID + ".xml");
-            settings.WriteFile(pattern);
+            var path = Path.Combine(Application.persistentDataPath, "SavedData/InventoryObjects/" + "IO" + ID.ID + ".xml");
+            settings.WriteFile(path);
         }
 
         public void Restore(IXmlSerialization settings)

@@ -242,17 +242,17 @@ namespace JalleTra
 			// Gameplay objects that belong to an unwon mini-game are not saved normally;
 			// SaveSavedState is called on them instead, and their IDs are listed here so the loop
 			// below skips them.
-			List<Minigame.Minigame> minigameToStateStart = new List<Minigame.Minigame>((Minigame.Minigame[])Resources.FindObjectsOfTypeAll(typeof(Minigame.Minigame)));
+			List<Minigame.Minigame> minigames = new List<Minigame.Minigame>((Minigame.Minigame[])Resources.FindObjectsOfTypeAll(typeof(Minigame.Minigame)));
 			List<int> idObjectsToPreventSaveData = new List<int>();
-			for(int j = 0; j < minigameToStateStart.Count; j++)
+			for(int j = 0; j < minigames.Count; j++)
 			{
-				if(!minigameToStateStart[j].IsWin)
+				if(!minigames[j].IsWin)
 				{
-					GameplayObject[] gameplayObject = minigameToStateStart[j].WinRule.GetGameplayObjects();
-					for(int i = 0; i < gameplayObject.Length; i++)
+					GameplayObject[] gameplayObjects = minigames[j].WinRule.GetGameplayObjects();
+					for(int i = 0; i < gameplayObjects.Length; i++)
 					{
-						gameplayObject[i].SaveSavedState();
-						idObjectsToPreventSaveData.Add(gameplayObject[i].ID.ID);
+						gameplayObjects[i].SaveSavedState();
+						idObjectsToPreventSaveData.Add(gameplayObjects[i].ID.ID);
 					}
 				}
 			}

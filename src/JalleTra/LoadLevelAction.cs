@@ -19,7 +19,7 @@ namespace JalleTra {
       
 	    }
 
-		private GameObject loadScreenPrefab;
+		private GameObject loadScreen;
 	  
         
         /**
@@ -58,9 +58,9 @@ namespace JalleTra {
 		{
 			// The alert prefab doubles as the loading screen; each handler below hides it on
 			// leaving.
-			loadScreenPrefab = Object.Instantiate(Resources.Load(GameConstants.AlertPrefabName, typeof(GameObject))) as GameObject;
-			loadScreenPrefab.AddComponent<LoadingScreenController>();
-			loadScreenPrefab.GetComponent<AlertUIController>().SetAlertState(UIMiniMenuState.state_Loading);
+			loadScreen = Object.Instantiate(Resources.Load(GameConstants.AlertPrefabName, typeof(GameObject))) as GameObject;
+			loadScreen.AddComponent<LoadingScreenController>();
+			loadScreen.GetComponent<AlertUIController>().SetAlertState(UIMiniMenuState.state_Loading);
 			if (LevelName.Equals("[Win all Game]"))
 			{
 				WinGameHandler();
@@ -68,7 +68,7 @@ namespace JalleTra {
 			else if (LevelName.Equals("[Next Level]"))
 			{
 				// The interstitial shows between the levels (with ads on); the next one follows it.
-				VideoAd.ShowAd(() => GameManager.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreenPrefab));
+				VideoAd.ShowAd(() => GameManager.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreen));
 			}
 			else
 			{
@@ -89,7 +89,7 @@ namespace JalleTra {
 						// The named level becomes the actual one, as a level card makes it.
 						PackConfigManager.Instance.SetActualPackByFullIndex(levelIndex);
 						PackConfigManager.Instance.SetActualIndexByFull(levelIndex);
-						loadScreenPrefab.SetActive(true);
+						loadScreen.SetActive(true);
 						Application.LoadLevel(LevelName);
 					}
 					else
@@ -102,7 +102,7 @@ namespace JalleTra {
 
 		private void FailHandler()
 		{
-			loadScreenPrefab.SetActive(false);
+			loadScreen.SetActive(false);
 			Application.LoadLevel("StartMenu");
 		}
 
@@ -110,9 +110,9 @@ namespace JalleTra {
 		{
 			// Guarded because this handler can also be called from LoadNextLevel, not only after
 			// the prefab is created here.
-			if (loadScreenPrefab != null)
+			if (loadScreen != null)
 			{
-				loadScreenPrefab.SetActive(false);
+				loadScreen.SetActive(false);
 			}
 			if (GameManager.Instance.GameMenuController != null)
 			{                
@@ -126,7 +126,7 @@ namespace JalleTra {
 
 		private void LockPackHandler()
 		{
-			loadScreenPrefab.SetActive(false);
+			loadScreen.SetActive(false);
 			if (GameManager.Instance.GameMenuController != null)
 			{
 				GameManager.Instance.GameMenuController.OpenMenu("LockNextLevelMenu", false);

@@ -71,7 +71,7 @@ namespace JalleTra
         /// <summary>
         /// Runs the action with the data, or without any when none is given.
         /// </summary>
-        public void InvokeMinigameActionAction(GameplayAction action, object[] data = null)
+        public void InvokeAction(GameplayAction action, object[] data = null)
         {
             if (data == null)
             {

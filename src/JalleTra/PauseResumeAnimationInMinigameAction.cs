@@ -29,11 +29,11 @@ namespace JalleTra {
         public override bool Invoke()
         {
             Debug.Log("ACTION! PauseResumeAnimationInMinigameAction: " + Minigame.ID.Name);
-            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            foreach (GameplayObject gameplayObject in Minigame.GetGameplayObjects())
             {
-                if (gameObject != null && !gameObject.Equals(null) && gameObject.HasAnimationComponent)
+                if (gameplayObject != null && !gameplayObject.Equals(null) && gameplayObject.HasAnimationComponent)
                 {
-                    Animation anim = gameObject.GetComponent<Animation>();
+                    Animation anim = gameplayObject.GetComponent<Animation>();
                     //pause animation
                     foreach (AnimationState state in anim)
                     {

@@ -29,12 +29,12 @@ namespace JalleTra {
         public override bool Invoke()
         {
             Debug.Log("ACTION! ShowAllGameplayObjectsInMinigameAction: " + Minigame.ID.Name);
-            foreach (GameplayObject gameObject in Minigame.GetGameplayObjects())
+            foreach (GameplayObject gameplayObject in Minigame.GetGameplayObjects())
             {
-                if (gameObject != null && !gameObject.Equals(null))
+                if (gameplayObject != null && !gameplayObject.Equals(null))
                 {
                     // Only visibility is set; the active state is left unchanged.
-                    gameObject.IsVisible = true;
+                    gameplayObject.IsVisible = true;
                 }
             }
             return true;

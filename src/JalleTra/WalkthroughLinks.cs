@@ -42,9 +42,9 @@ namespace JalleTra
 	    public void WriteXml(System.Xml.XmlWriter writer)
 	    {
 			XmlSerializer ser = new XmlSerializer(typeof(string), new XmlRootAttribute("WalkthroughLink"));
-			foreach(string id in Links)
+			foreach(string link in Links)
 			{
-				ser.Serialize(writer, id);
+				ser.Serialize(writer, link);
 			}
 	    }
 	}

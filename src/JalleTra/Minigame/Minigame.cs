@@ -44,7 +44,7 @@ namespace JalleTra.Minigame
 
         private IResettable[] _iResettableObjects;
 
-        private GameplayObject[] _gameplayObject;
+        private GameplayObject[] _gameplayObjects;
 
         public Minigame() : base()
         {
@@ -77,12 +77,12 @@ namespace JalleTra.Minigame
         /// </summary>
         public GameplayObject[] GetGameplayObjects()
         {
-            if (this._gameplayObject == null)
+            if (this._gameplayObjects == null)
             {
-                this._gameplayObject = this.GetComponentsInChildren<GameplayObject>(true);
+                this._gameplayObjects = this.GetComponentsInChildren<GameplayObject>(true);
             }
 
-            return this._gameplayObject;
+            return this._gameplayObjects;
         }
 
         public override void Init()
@@ -267,7 +267,7 @@ namespace JalleTra.Minigame
                     // fall through to the call without arguments.
                     if (operation.MinigameAction.GetType() == typeof(ExchangePosition))
                     {
-                        this.InvokeMinigameActionAction(operation.MinigameAction, new object[] { null, this.SelectedObject });
+                        this.InvokeAction(operation.MinigameAction, new object[] { null, this.SelectedObject });
                         continue;
                     }
 
@@ -275,18 +275,18 @@ namespace JalleTra.Minigame
                     {
                         // Sorting is switched off before items are added from the puzzle.
                         Inventory.Instance.NeedSorting = false;
-                        this.InvokeMinigameActionAction(operation.MinigameAction, new object[] { this.gameObject });
+                        this.InvokeAction(operation.MinigameAction, new object[] { this.gameObject });
                         continue;
                     }
 
                     if (operation.MinigameAction.GetType() == typeof(RemoveObjectAndAddObjectToInventory))
                     {
                         Inventory.Instance.NeedSorting = false;
-                        this.InvokeMinigameActionAction(operation.MinigameAction, new object[] { this.gameObject });
+                        this.InvokeAction(operation.MinigameAction, new object[] { this.gameObject });
                         continue;
                     }
 
-                    this.InvokeMinigameActionAction(operation.MinigameAction);
+                    this.InvokeAction(operation.MinigameAction);
                 }
             }
 

@@ -100,9 +100,9 @@ namespace JalleTra.Minigame.WinRules.StateRule
 		{
 			// FindIndex gives -1 for a sender not in StateBlocks, which never equals
 			// nextCheckIndex.
-			int indexIntObj = System.Array.FindIndex(this.StateBlocks, block => block.gameplayObject == sender);
+			int blockIndex = System.Array.FindIndex(this.StateBlocks, block => block.gameplayObject == sender);
 
-			if (this.nextCheckIndex != indexIntObj && this.firstFailEvent == 0)
+			if (this.nextCheckIndex != blockIndex && this.firstFailEvent == 0)
 			{
 				if (this.skipFirstFailEvent > 0 && this.firstFailEvent == 0)
 				{
@@ -153,7 +153,7 @@ namespace JalleTra.Minigame.WinRules.StateRule
 				return;
 			}
 
-			var block = this.StateBlocks[indexIntObj];
+			var block = this.StateBlocks[blockIndex];
 
 			// The expected object fired in the wrong state, so progress restarts from block 0 and
 			// a loss is reported.

@@ -47,7 +47,7 @@ namespace JalleTra.Minigame.WinRules.StateRule
             this.CheckWin();
         }
 
-        private void GameplayObjectIsActiveChanged(InteractiveObject sender, bool isVisible)
+        private void GameplayObjectIsActiveChanged(InteractiveObject sender, bool isActive)
         {
             UnityEngine.Debug.Log("CheckWin: " + sender.ID.Name);
             this.CheckWin();
