@@ -16,14 +16,14 @@ public class DownloadPack
     /// </summary>
     public static void LoadSceneAtPackFromGame(GamePack gamePack, string sceneName, DownloadPackComponent.DownloadPackDoneDelegate callback, AlertUIController alertUIController = null)
     {
-        GameObject component = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
-        component.GetComponent<DownloadPackComponent>().LoadSceneAtPackFromGame(gamePack, sceneName, callback, alertUIController);
+        GameObject downloadPack = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
+        downloadPack.GetComponent<DownloadPackComponent>().LoadSceneAtPackFromGame(gamePack, sceneName, callback, alertUIController);
     }
 
     public static void LoadSceneAtPackFromSelectMenu(GamePack gamePack, string sceneName, DownloadPackComponent.DownloadPackDoneDelegate callback, AlertUIController alertUIController = null)
     {
-        GameObject component = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
-        component.GetComponent<DownloadPackComponent>().LoadSceneAtPackFromSelectMenu(gamePack, sceneName, callback, alertUIController);
+        GameObject downloadPack = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
+        downloadPack.GetComponent<DownloadPackComponent>().LoadSceneAtPackFromSelectMenu(gamePack, sceneName, callback, alertUIController);
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ public class DownloadPack
     /// </summary>
     public static void LoadPackFromBonusMenu(GamePack gamePack, DownloadPackComponent.DownloadPackDoneDelegate callback, AlertUIController alertUIController = null)
     {
-        GameObject component = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
-        component.GetComponent<DownloadPackComponent>().LoadPackFromBonusMenu(gamePack, callback, alertUIController);
+        GameObject downloadPack = Object.Instantiate(Resources.Load("Prefabs/DownloadPack", typeof(GameObject))) as GameObject;
+        downloadPack.GetComponent<DownloadPackComponent>().LoadPackFromBonusMenu(gamePack, callback, alertUIController);
     }
 }

@@ -16,15 +16,15 @@ public class UIProportionController : MonoBehaviour
 
 	void Awake() 
 	{
-		UIRoot rootRoot = base.gameObject.GetComponent<UIRoot>();
+		UIRoot uiRoot = base.gameObject.GetComponent<UIRoot>();
 		
-		rootRoot.scalingStyle = UIRoot.Scaling.FixedSize;
+		uiRoot.scalingStyle = UIRoot.Scaling.FixedSize;
 		if(currentUIResolution == ResolutionType.resolutionByWidthHeight)
 		{
-			SetResolutionByWidthHeight(rootRoot);
+			SetResolutionByWidthHeight(uiRoot);
 		}
 		else
-			SetResolutionByWidthOnly(rootRoot);
+			SetResolutionByWidthOnly(uiRoot);
 		
 		if(startPanel != null)
 		{

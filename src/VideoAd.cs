@@ -22,18 +22,18 @@ internal class VideoAd : MonoBehaviour {
     bool isMusicOn;
 
     /// <summary>
-    /// The object is built inactive, so PrivatePlayAd stores the callback before Awake and
+    /// The object is built inactive, so SetCallback stores the callback before Awake and
     /// OnEnable run and OnEnable requests the interstitial.
     /// </summary>
     public static void ShowAd(System.Action callback) {
         GameObject go = new GameObject("VideoAD");
         go.SetActive(false);
         VideoAd ad = (VideoAd) go.AddComponent(typeof(VideoAd));
-        ad.PrivatePlayAd(callback);
+        ad.SetCallback(callback);
         go.SetActive(true);
     }
 
-    void PrivatePlayAd(System.Action callback) {
+    void SetCallback(System.Action callback) {
         _callback = callback;
     }
 

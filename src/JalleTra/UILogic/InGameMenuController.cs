@@ -102,8 +102,8 @@ namespace JalleTra.UILogic
 		{
 			// The old panel is hidden before the new one is shown; when both names match, the
 			// panel ends up visible.
-			NGUITools.SetActive(((UIPanel)menuDic[currentMenu]).gameObject,false);
-			NGUITools.SetActive(((UIPanel)menuDic[newPanelMenu]).gameObject,true);
+			NGUITools.SetActive(menuDic[currentMenu].gameObject,false);
+			NGUITools.SetActive(menuDic[newPanelMenu].gameObject,true);
 			// MakeTransition always turns the background on; OpenMenu with showStandardBackground
 			// sets it after the transition.
 			if (!backgroundPanel.gameObject.activeSelf)
@@ -133,7 +133,7 @@ namespace JalleTra.UILogic
 		/// </summary>
 		public void CloseMenu()
 		{
-			NGUITools.SetActive(((UIPanel)menuDic[currentMenu]).gameObject,false);
+			NGUITools.SetActive(menuDic[currentMenu].gameObject,false);
 			NGUITools.SetActive(backgroundPanel.gameObject,false);
 			currentMenu = "GameplayOptionsMenu";
 			locationManager.currentLocation.gameObject.SetActive(true);

@@ -41,7 +41,7 @@ public class InventoryCellBuilder : MonoBehaviour
         startPos.x = 0;
         for (int i = 0; i < cellCount; i ++)
         {
-            GameObject cell = GameObject.Instantiate(cellPrefab) as GameObject;
+            GameObject cell = GameObject.Instantiate(cellPrefab);
             cell.transform.parent = this.gameObject.transform;
             cell.transform.localScale = cellPrefab.transform.localScale;
             cell.transform.localRotation = cellPrefab.transform.localRotation;

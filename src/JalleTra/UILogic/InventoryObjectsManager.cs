@@ -53,18 +53,18 @@ namespace JalleTra.UILogic
             if (IsEmptyCellInList() && !IsObjectInList(item))
             {
                 int firstEmptyCell = GetFirstEmptyCellIndex();
-                float timeToComplite = 0.0f;
+                float moveTime = 0.0f;
                 // With sorting pending, the move uses the in-inventory animation time and compacts
                 // the grid once the item lands.
                 if (_inventory.NeedSorting)
                 {
-                    timeToComplite = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationInInventoryTime();
-                    cellList[firstEmptyCell].PutObjectInCell(item, _inventory.GetSelectedObjectWithAddToInventoryAction(), timeToComplite, SortInventoryObjects);
+                    moveTime = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationInInventoryTime();
+                    cellList[firstEmptyCell].PutObjectInCell(item, _inventory.GetSelectedObjectWithAddToInventoryAction(), moveTime, SortInventoryObjects);
                 }
                 else
                 {
-                    timeToComplite = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationToInventoryTime();
-                    cellList[firstEmptyCell].PutObjectInCell(item, _inventory.GetSelectedObjectWithAddToInventoryAction(), timeToComplite);
+                    moveTime = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationToInventoryTime();
+                    cellList[firstEmptyCell].PutObjectInCell(item, _inventory.GetSelectedObjectWithAddToInventoryAction(), moveTime);
                 }
                 // Selection is only tracked for objects that actually got a cell;
                 // RemovedObjectFromInventory detaches it again.
@@ -263,14 +263,14 @@ namespace JalleTra.UILogic
             // the same pass.
             cellList[cellIndex].RemoveInventoryObjectInformation();
             cellList[cellIndex].SetCellState(UICellItemController.CellVisualState.cell_empty);
-            float timeToComplite = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationInInventoryTime();
+            float moveTime = ((AppSettings)SettingsSystem.ApplicationSettings.Get(typeof(AppSettings))).GetAnimationInInventoryTime();
             if (!lastIndex)
             {
-                cellList[cellIndex - 1].PutObjectInCell(currentCellItem, cellList[cellIndex].gameObject, timeToComplite);
+                cellList[cellIndex - 1].PutObjectInCell(currentCellItem, cellList[cellIndex].gameObject, moveTime);
             }
             else
             {
-                cellList[cellIndex - 1].PutObjectInCell(currentCellItem, cellList[cellIndex].gameObject, timeToComplite, CleanEmpty);
+                cellList[cellIndex - 1].PutObjectInCell(currentCellItem, cellList[cellIndex].gameObject, moveTime, CleanEmpty);
             }
         }
 

@@ -224,8 +224,7 @@ public class SelectLevelPrefabsController : MonoBehaviour
 		case LevelState.Level_Hidden: levelUIController.SetItemState(UIScrollItemState.item_Hidden); break;
 		}
 		
-		string bacroundImageName = level.LevelSceneName;
-		levelUIController.SetBackgroundImage(bacroundImageName, true);
+		levelUIController.SetBackgroundImage(level.LevelSceneName, true);
 		levelUIController.SetItemCaption(Localization.Get(level.LevelName));
 	}
 

@@ -34,11 +34,8 @@ namespace JalleTra.UILogic
         public void InitCell(int width, int height)
         {
             SetCellState(CellVisualState.cell_empty);
-            Vector2 size = Vector2.zero;
-            size.x = width;
-            size.y = height;
             SetCellSize(width, height);
-            this.GetComponent<BoxCollider>().size = new Vector3(size.x, size.y);
+            this.GetComponent<BoxCollider>().size = new Vector3(width, height);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace JalleTra.UILogic
 {
 	public class UIController : MonoBehaviour
 	{
-		enum DeviceScreeHeight
+		enum DeviceScreenHeight
 		{
 			iPhone4 = 960,
 			iPhone5 = 1136,
@@ -15,7 +15,7 @@ namespace JalleTra.UILogic
 		[SerializeField]
 		private UIAtlas[] refAtlases;
 
-		private static class DeviceScreeAspectRatio
+		private static class DeviceScreenAspectRatio
 		{
 			public const float _4x3 = 1.3333334f;
 			public const float _16x10 = 1.6f;
@@ -32,10 +32,10 @@ namespace JalleTra.UILogic
 		void Awake()
 		{
 			UIRoot root = this.GetComponent<UIRoot>();
-			root.manualHeight = (int)AspectRatio;
+			root.manualHeight = (int)ScreenHeight;
 		}
 
-		private UIScreenHeight AspectRatio
+		private UIScreenHeight ScreenHeight
 		{
 			get
 			{
@@ -44,22 +44,22 @@ namespace JalleTra.UILogic
 				// longer side.
 				float k = (float)Screen.height / (float)Screen.width;
 				// Each test accepts ±5 percent: for 4:3 that is about 1.267 to 1.4.
-				if(k < (DeviceScreeAspectRatio._4x3 + DeviceScreeAspectRatio._4x3 * epsilon)
-				   && k > (DeviceScreeAspectRatio._4x3 - DeviceScreeAspectRatio._4x3 * epsilon))
+				if(k < (DeviceScreenAspectRatio._4x3 + DeviceScreenAspectRatio._4x3 * epsilon)
+				   && k > (DeviceScreenAspectRatio._4x3 - DeviceScreenAspectRatio._4x3 * epsilon))
 				{
 					return UIScreenHeight.Default;
 				}
 				
-				if(k < (DeviceScreeAspectRatio._16x10 + DeviceScreeAspectRatio._16x10 * epsilon)
-				   && k > (DeviceScreeAspectRatio._16x10 - DeviceScreeAspectRatio._16x10 * epsilon))
+				if(k < (DeviceScreenAspectRatio._16x10 + DeviceScreenAspectRatio._16x10 * epsilon)
+				   && k > (DeviceScreenAspectRatio._16x10 - DeviceScreenAspectRatio._16x10 * epsilon))
 				{
 					// 16:10 and 16:9 both use the taller 1136 layout; anything unmatched falls
 					// back to 1024.
 					return UIScreenHeight.iPhone5;
 				}
 				
-				if(k < (DeviceScreeAspectRatio._16x9 + DeviceScreeAspectRatio._16x9 * epsilon)
-				   && k > (DeviceScreeAspectRatio._16x9 - DeviceScreeAspectRatio._16x9 * epsilon))
+				if(k < (DeviceScreenAspectRatio._16x9 + DeviceScreenAspectRatio._16x9 * epsilon)
+				   && k > (DeviceScreenAspectRatio._16x9 - DeviceScreenAspectRatio._16x9 * epsilon))
 				{
 					return UIScreenHeight.iPhone5;
 				}

@@ -21,45 +21,45 @@ public class WalkthroughsUIClickController : MonoBehaviour
 	{
 		GameManager.Instance.AudioManager.PlaySound("Tap the screen");
 		// Needs a WalkthroughsUIController on the same object; without one the state checks throw.
-		WalkthroughsUIController iController = base.gameObject.GetComponent<WalkthroughsUIController>();
+		WalkthroughsUIController walkthroughUIController = base.gameObject.GetComponent<WalkthroughsUIController>();
 		// A GameMenuController present means in-game, so transitions go through it and return to
 		// GameplayOptionsMenu; otherwise scenes load directly from StartMenu.
 		if(GameManager.Instance.GameMenuController != null)
 		{	
-			if(iController.GetItemState() == UIScrollItemState.item_Hidden)
+			if(walkthroughUIController.GetItemState() == UIScrollItemState.item_Hidden)
 			{
 				GameManager.Instance.lastTransition[TransitionMenuType.transition_SecretRoom] = "GameplayOptionsMenu";
 
 				GameManager.Instance.GameMenuController.MakeTransition("ItemCollectionStatus");
 				return;
 			}
-			else if(iController.GetItemState() == UIScrollItemState.item_Lock)
+			else if(walkthroughUIController.GetItemState() == UIScrollItemState.item_Lock)
 			{
 				GameManager.Instance.lastTransition[TransitionMenuType.transition_Bonus] = "GameplayOptionsMenu";
 				GameManager.Instance.GameMenuController.MakeTransition("BonusMenu");
 				return;
 			}
-			else if(iController.GetItemState() != UIScrollItemState.item_Close)
+			else if(walkthroughUIController.GetItemState() != UIScrollItemState.item_Close)
 			{
 				GameManager.Instance.CurrentVideoIndex = index;
 				GameManager.Instance.IsInternetAvailable(IsInternetAction, NotInternetAction);
 			}
 		}
 		else {
-			if(iController.GetItemState() == UIScrollItemState.item_Hidden)
+			if(walkthroughUIController.GetItemState() == UIScrollItemState.item_Hidden)
 			{
 				GameManager.Instance.lastTransition[TransitionMenuType.transition_SecretRoom] = "StartMenu";
 				
 				Application.LoadLevel("ItemCollectionStatus");
 				return;
 			}
-			else if(iController.GetItemState() == UIScrollItemState.item_Lock)
+			else if(walkthroughUIController.GetItemState() == UIScrollItemState.item_Lock)
 			{
 				GameManager.Instance.lastTransition[TransitionMenuType.transition_Bonus] = "StartMenu";
 				Application.LoadLevel("BonusMenu");
 				return;
 			}
-			else if(iController.GetItemState() != UIScrollItemState.item_Close)
+			else if(walkthroughUIController.GetItemState() != UIScrollItemState.item_Close)
 			{
 				GameManager.Instance.CurrentVideoIndex = index;
 				GameManager.Instance.IsInternetAvailable(IsInternetAction, NotInternetAction);

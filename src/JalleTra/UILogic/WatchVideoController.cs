@@ -11,18 +11,18 @@ namespace JalleTra.UILogic
 
 		[SerializeField] private VideoAdController videoController;
 		private AudioManager audioManager;
-		private bool isSDKVesrionAvailable;
+		private bool isSDKVersionAvailable;
 		private bool isMusicOn;
 		
-		private void hAwake ()
+		private void Init ()
 		{
 			if(manager == null || manager.Equals(null)){
 				manager = GameManager.Instance;
 			}
 
 			audioManager = manager.AudioManager;
-			isSDKVesrionAvailable = false;
-			if(isSDKVesrionAvailable){
+			isSDKVersionAvailable = false;
+			if(isSDKVersionAvailable){
 				ELVEVIO.ELVEVIO_YouTube.Init(((YouTubeSettings)SettingsSystem.ApplicationSettings.Get(typeof(YouTubeSettings))).YouTubePublicKey);
 			}
 			ELVEVIO.ELVEVIO_YouTube.VideoPlaybackEvent += OnWalkthroughVideoStop;
@@ -36,7 +36,7 @@ namespace JalleTra.UILogic
 			MoPubController.OnInterstitialFailedEvent += StopShowAd;
 		}
 		
-		private void hOnDestroy()
+		private void Clean()
 		{
 			ELVEVIO.ELVEVIO_YouTube.VideoPlaybackEvent -= OnWalkthroughVideoStop;
 
@@ -85,7 +85,7 @@ namespace JalleTra.UILogic
 		
 		private void OnEnable ()
 		{
-			hAwake();
+			Init();
 			
 			Debug.Log("Enable");
 			if(currentState == VideoProcessState.videoDefault){
@@ -133,7 +133,7 @@ namespace JalleTra.UILogic
 		private void ShowWalkthroughVideo (int levelVideoIndex)
 		{
 			Debug.Log("Show walkthrough video");
-			if(isSDKVesrionAvailable){
+			if(isSDKVersionAvailable){
 				currentState = VideoProcessState.showWalkthroughByPlugin;
 				manager.PlayVideoWithParameters (levelVideoIndex, true, true);
 			}else{
@@ -176,7 +176,7 @@ namespace JalleTra.UILogic
 
 		private void OnDisable ()
 		{
-			hOnDestroy();
+			Clean();
 		}
 	}
 }
